@@ -1,0 +1,9 @@
+namespace daldenia.PSXDTV.Reserve
+{
+    /// <summary>
+    /// The new reserve list item.
+    /// </summary>
+    internal class NewReserveListItem
+    {
+    }
+}
