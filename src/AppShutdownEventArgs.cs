@@ -2,9 +2,7 @@ using System.Windows.Forms;
 using daldenia.Util;
 using daldenia.PSXDTV;
 using daldenia.PSXDTV.PushInfo;
-using daldenia.PSResourceLib.Data.CSV;
 using daldenia.PSResourceLib;
-using daldenia.PSSystemServices.Components;
 using daldenia.PSXDTV.DTV;
 
 

@@ -5,15 +5,10 @@ using System.IO;
 
 using daldenia.PSXDTV.Properties;
 using daldenia.PSResourceLib;
-using daldenia.PSResourceLib.Services;
 using daldenia.PSResourceLib.Notify;
 using daldenia.PSResourceLib.Controls;
 using daldenia.Util;
 using daldenia.PSXDTV.DTV;
-using daldenia.PSXDTV.Services;
-using daldenia.PSXDTV.Setting;
-using daldenia.PSFontManageLib;
-using daldenia.PSCommandLib;
 
 namespace daldenia.PSXDTV
 {

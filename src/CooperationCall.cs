@@ -12,6 +12,7 @@ namespace daldenia.PSXDTV
 		internal CooperationCall()
 		{
 			NetNamedPipeBinding b = new NetNamedPipeBinding();
+			b.TransferMode = TransferMode.Streamed; // mono's named pipe works only streamed
 			// Named-pipe endpoint on the local machine only, so the viewer must be listening on
 			// this same address.
 			factory = new ChannelFactory<ICooperationService>( b, "net.pipe://localhost/velromex/PureSpace/PSXDTV/coop" );

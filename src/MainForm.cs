@@ -13,19 +13,15 @@ using daldenia;
 using daldenia.Util;
 using daldenia.PSResourceLib;
 using daldenia.PSResourceLib.Controls;
-using daldenia.PSResourceLib.CommandLine;
 using daldenia.PSResourceLib.Notify;
 using daldenia.SystemServices;
 using daldenia.PSResourceLib.Utils;
-using PSResourceLib;
-using PSResourceLib.Utils;
 using Pixela.PxDTVSDK;
 using daldenia.PSXDTV.CoopService;
 using daldenia.PSXDTV.DTV;
 using daldenia.PSXDTV.Event;
 using daldenia.PSXDTV.Controls;
 using daldenia.PSXDTV.Record;
-using daldenia.PSXDTV.Record.Controls;
 using daldenia.PSXDTV.Record.Burning;
 using daldenia.PSXDTV.Settings;
 using daldenia.PSXDTV.EPG;
@@ -34,8 +30,6 @@ using daldenia.PSXDTV.InitSettings;
 using daldenia.PSXDTV.TopMenu;
 using daldenia.PSXDTV.LiveView;
 using daldenia.PSXDTVLib;
-using daldenia.PSXDTV.TimeShift;
-using daldenia.PSResourceLib.json;
 
 
 namespace daldenia.PSXDTV {
@@ -192,6 +186,7 @@ namespace daldenia.PSXDTV {
 
                 svcHost_ = new ServiceHost(coopService_);
                 NetNamedPipeBinding binding = new NetNamedPipeBinding();
+                binding.TransferMode = TransferMode.Streamed; // mono's named pipe works only streamed
                 svcHost_.AddServiceEndpoint(typeof(ICooperationService), binding, "net.pipe://localhost/velromex/PureSpace/PSXDTV/coop");
                 svcHost_.Open();
             } catch(Exception ex) {
@@ -237,10 +232,10 @@ namespace daldenia.PSXDTV {
                         case CoopService.ViewType.Epg:
                             OpenView(TVViewType.Epg);
                             break;
-                        case CoopService.ViewType.Recorded:
+                        case CoopService.ViewType.RecordList:
                             OpenView(TVViewType.RecordList);
                             break;
-                        case CoopService.ViewType.Reserve:
+                        case CoopService.ViewType.ReserveList:
                             OpenView(TVViewType.ReserveList);
                             break;
                         default:
@@ -261,13 +256,13 @@ namespace daldenia.PSXDTV {
         private bool onLiveStartup(StartupOption startupOption) {
             TVLiveParams tvLiveParams = new TVLiveParams();
             tvLiveParams.Broadcast = PDBROADCAST.TD;
-            if(startupOption.ServiceSpecType == ServiceSpecType.ServiceID) {
+            if(startupOption.ServiceSpecType == ServiceSpecType.ServiceIDType) {
                 tvLiveParams.ServiceID = startupOption.ServiceID;
             }
-            if(startupOption.ServiceSpecType == ServiceSpecType.RemoteCH) {
+            if(startupOption.ServiceSpecType == ServiceSpecType.RemoteControlType) {
                 tvLiveParams.RemoteChannel = startupOption.RemoteControlNumber;
             }
-            if(startupOption.ServiceSpecType == ServiceSpecType.ThreeDigit) {
+            if(startupOption.ServiceSpecType == ServiceSpecType.ThreeDigitNumberType) {
                 tvLiveParams.ThreeDigitNumber = new ThreeDigitNumber(startupOption.ThreeDigitNumber, startupOption.BranchNumber);
             }
             return OpenView(TVViewType.TvLive, tvLiveParams);

@@ -19,6 +19,7 @@ namespace daldenia.PSXDTV
 	/// </summary>
 	internal enum NotifyHideReason
 	{
+		Undefined = -1,		// no particular reason: the notice times out
 		User,				// ユーザー
 		Timeout,			// タイムアウト
 		/// <summary>

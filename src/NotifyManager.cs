@@ -105,7 +105,7 @@ namespace daldenia.PSXDTV
 			else
 			{
 				// When no panel is registered for the id yet, a new one is created.
-				nPanel = new MessageNotifyPanel(NotifyType.Undefined, msg);
+				nPanel = new MessageNotifyPanel(daldenia.PSResourceLib.Notify.NotifyType.Undefined, msg);
 			}
 			return notifyMgr_.ShowNotify((int)knownID, nPanel, (int)NotifyHideReason.Undefined);
 		}
@@ -114,7 +114,7 @@ namespace daldenia.PSXDTV
 		{
 			if (lockNotify_)
 				return InvalidNotifyId;
-			MessageNotifyPanel mNotifyPanel = new MessageNotifyPanel(type, msg);
+			MessageNotifyPanel mNotifyPanel = new MessageNotifyPanel((daldenia.PSResourceLib.Notify.NotifyType)type, msg);
 			return notifyMgr_.ShowNotify(mNotifyPanel, (int)NotifyHideReason.Undefined);
 		}
 
@@ -122,8 +122,13 @@ namespace daldenia.PSXDTV
 		{
 			if (lockNotify_)
 				return InvalidNotifyId;
-			MessageNotifyPanel mNotifyPanel = new MessageNotifyPanel(type, msg, title);
+			MessageNotifyPanel mNotifyPanel = new MessageNotifyPanel((daldenia.PSResourceLib.Notify.NotifyType)type, msg, title);
 			return notifyMgr_.ShowNotify(mNotifyPanel, (int)NotifyHideReason.Undefined);
+		}
+
+		public int ShowNotify(NotifyType type, NotifyHideReason notifyHideReason, string msg)
+		{
+			return ShowNotify(type, notifyHideReason, null, msg);
 		}
 
 		public int ShowNotify(NotifyType type, NotifyHideReason notifyHideReason, 
@@ -131,7 +136,7 @@ namespace daldenia.PSXDTV
 		{
 			if (lockNotify_)
 				return InvalidNotifyId;
-			MessageNotifyPanel mNotifyPanel = new MessageNotifyPanel(type, msg, title);
+			MessageNotifyPanel mNotifyPanel = new MessageNotifyPanel((daldenia.PSResourceLib.Notify.NotifyType)type, msg, title);
 			return notifyMgr_.ShowNotify(mNotifyPanel, (int)notifyHideReason);
 		}
 		

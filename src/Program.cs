@@ -86,7 +86,7 @@ namespace daldenia.PSXDTV
 
 			// Maintenance commands run before the product, device and service checks so they still
 			// work where those checks would fail.
-			if( StartupOptions.StartupCommand != StartupCommands.Normal ) {
+			if( StartupOptions.StartupCommand != StartupCommands.Startup ) {
 				// プロダクトコードのチェックなし、またデバイスの有無もチェックしない。
 				// デバイスの有無をチェックすると、dllの存在の有無によって
 				// エラーが発生してしまうので。
@@ -456,7 +456,7 @@ namespace daldenia.PSXDTV
 						cc.Terminate( true, force );
 					}
 					// Waits up to 60 s for the other copy to exit.
-					return (targetProcess.WaitForExit( 60000 ) ? AppResult.Success : AppResult.WaitForAppTerimnationTimeout);
+					return (targetProcess.WaitForExit( 60000 ) ? AppResult.Success : AppResult.AppTermTimeout);
 				}
 				return AppResult.AppNotFounded;
 			}

@@ -30,9 +30,9 @@ namespace daldenia.PSXDTV
 			Size = resCtrl_.Bounds.Size;
 		}
 
-		public override NotifyType NotifyType
+		public override daldenia.PSResourceLib.Notify.NotifyType NotifyType
 		{
-			get { return NotifyType.ProgramInfo; }
+			get { return daldenia.PSResourceLib.Notify.NotifyType.ProgramInfo; }
 			set
 			{
 				// The type is fixed to ProgramInfo, and assigning it always throws.

@@ -33,7 +33,7 @@ namespace daldenia.PSXDTV
                 if (tvPlayer_ != null) {
                     PSCommandResult r;
                     switch (tvPlayer_.PlayerType) {
-                    case PlayerType.LiveTV:
+                    case TVPlayerType.Live:
                         r = processLiveTVCommand((TVLivePlayer)tvPlayer_, args);
                         break;
 

@@ -5,7 +5,6 @@ using daldenia.PSXDTV.DTV;
 using daldenia.PSResourceLib;
 using daldenia.PSResourceLib.Controls;
 using daldenia.PSResourceLib.Drawing;
-using daldenia.Util.Log;
 
 namespace daldenia.PSXDTV.Controls
 {

@@ -43,7 +43,6 @@ namespace daldenia.PSXDTV.Controls
 
         #region Event
 
-        public delegate void SeekRequestHandler(object sender, int pos);
         public event SeekRequestHandler SeekRequest;
 
         #endregion

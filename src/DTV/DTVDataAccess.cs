@@ -9,7 +9,6 @@ namespace daldenia.PSXDTV.DTV {
 	using Pixela.PxDTVSDK.Interface;
 	using daldenia.PSResourceLib;
 	using daldenia.Util;
-	using Util = daldenia.PSResourceLib.Util;
 
 	/// <summary>
 	/// DTV関連情報取得
@@ -119,7 +118,7 @@ namespace daldenia.PSXDTV.DTV {
 			try {
 				for(uint i = 0; i < tunerManager_.NumRecorder; i++) {
 					TVLivePlayer player = tunerManager_.GetTVLivePlayer(i, false);
-					if( player.RecordingMode != RecordingMode.NoRecord && 
+					if( player.RecordingMode != RecordingMode.None && 
 						string.Compare(player.LastRecordData.FilePath, rd.FilePath, true) == 0) {
 							return true;
 					}
@@ -285,7 +284,7 @@ namespace daldenia.PSXDTV.DTV {
 			PSDebug.Log("DTVDataAccess::GetEPGData  broadcast={0}  svc={1}  range={2}～{3}",bd,svcType,startTime, endTime);
 
 			IEPG epgAccess = dataAccess_.GetIEPG();
-			EPGInformation[] epgArr = epgAccess.GetEPGData((BROADCAST)bd, svcType, startTime, endTime, LOGO_SIZE.LANDSCAPE_2);
+			EPGInformation[] epgArr = epgAccess.GetEPGData((BROADCAST)bd, (SERVICE_TYPE)svcType, startTime, endTime, LOGO_SIZE.LANDSCAPE_2);
 
 			return new EPGData(bd, svcType, startTime, endTime, epgArr, GetRemoteChannelMap(bd));
 		}
@@ -380,13 +379,13 @@ namespace daldenia.PSXDTV.DTV {
 
 					DateTime now = DateTime.Now;
 					ServiceInfo[] svcArr = tunerPlayer_.GetIChannel().GetServiceList(broadcast);
-					EPGInformation[] epgArr = epgAccess.GetEPGData(broadcast, svcType, now, now, LOGO_SIZE.SEASONAL_1);
+					EPGInformation[] epgArr = epgAccess.GetEPGData(broadcast, (SERVICE_TYPE)svcType, now, now, LOGO_SIZE.SEASONAL_1);
 					ushort[] rchArr = GetRemoteChannelMap(bd);
 
 					// One entry per service ID: the first programme seen for a service wins and
 					// later ones are skipped.
 					foreach(EPGInformation epg in epgArr) {
-						if(epg.ServiceType == svcType) {
+						if((PDSERVICE_TYPE)epg.ServiceType == svcType) {
 							if(services.Find(svc => svc.ServiceID == epg.ServiceID) == null) {
 								int rch = getRemoteChannel(rchArr, epg.ServiceID);
 								// First throws if the tuner's service list lacks this service, so

@@ -38,6 +38,12 @@ namespace daldenia.PSXDTV.DTV
         bool IsActive { get;}
 
         bool IsPlaying { get;}
+        PlayMode PlayMode { get;}
+        RecordingMode RecordingMode { get;}
+        PDBROADCAST LastBroadcast { get;}
+        ushort LastService { get;}
+        EPGEvent GetCurrentEvent();
+        TVVideoData GetCurrentVideoInfo();
         bool Repaint();
         TVEventInfo GetCurrentEventInfo();
         TVAudioData GetCurrentAudioInfo();

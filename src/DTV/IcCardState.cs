@@ -1,6 +1,5 @@
 using Pixela.PxDTVSDK;
 using daldenia.PSResourceLib;
-using daldenia.PSResourceLib.StringResources;
 
 namespace daldenia.PSXDTV.DTV
 {

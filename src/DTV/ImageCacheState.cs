@@ -1,6 +1,5 @@
 using System.Drawing;
 
-using daldenia.PSCommandLib;
 
 namespace daldenia.PSXDTV.DTV
 {	

@@ -2,7 +2,6 @@ namespace daldenia.PSXDTV.DTV
 {
     using Pixela.PxDTVSDK.Info;
 
-    using PSR = ResourceLib.StringResources.PSXDTVStrings.LiveDisplayer;
 
     /// <summary>
     /// Playing state of DTV tuner.

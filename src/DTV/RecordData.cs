@@ -48,7 +48,7 @@ namespace daldenia.PSXDTV.DTV
 			}
 		}
 
-		internal CopyMode	CopyMode { get { return recordData_.CopyMode; } }
+		internal CopyMode	CopyMode { get { return (CopyMode)recordData_.CopyMode; } }
 
 		internal DateTime	StartTime { get { return recordData_.Starttime; } }
 		internal DateTime	EndTime { get { return recordData_.Endtime; } }
@@ -91,14 +91,14 @@ namespace daldenia.PSXDTV.DTV
 			get {
 				// A Normal recording is always playable; for Backup or BackupForbid the one-second
 				// Duration test also applies, because && binds tighter than ||.
-				return recordData_.RecordStatus == RECORD_STATUS.Normal ||
+				return recordData_.RecordStatus == RECORD_STATUS.COMPLETE ||
 						(recordData_.RecordStatus == RECORD_STATUS.Backup ||
 						recordData_.RecordStatus == RECORD_STATUS.BackupForbid) &&
 						Duration >= sec1_;
 			}
 		}
 		// 録画結果
-		internal TvRecordResult	RecordResult { get { return recordData_.RecordStatus; } }
+		internal TvRecordResult	RecordResult { get { return (TvRecordResult)recordData_.RecordStatus; } }
 		// 録画ステータスメッセージ
 		internal string RecordStatusText {
 			get {

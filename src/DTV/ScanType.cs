@@ -1,6 +1,5 @@
 namespace daldenia.PSXDTV.DTV
 {
-    using PSR = ResourceLib.StringResources.PSXDTVStrings.Scan;
 
     /// <summary>
     /// The ScanType of the DTV tuner

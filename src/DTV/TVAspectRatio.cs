@@ -1,6 +1,5 @@
 namespace daldenia.PSXDTV.DTV
 {
-    using ResourceLib.StringResources;
 
     /// <summary>
     /// Represents the Aspect Ratio of the video.

@@ -7,14 +7,9 @@ using System.Windows.Forms;
 using daldenia;
 using daldenia.PSResourceLib;
 using daldenia.Util;
-using daldenia.Util.Security;
-using daldenia.WindowsAPI;
-using daldenia.PSCommandLib;
-using daldenia.PSCommandLib.StandardCommands;
 using daldenia.PSXDTV;
 using daldenia.PSXDTV.DTV;
 using daldenia.PSXDTV.Event;
-using daldenia.PSXDTV.Exceptions;
 using daldenia.PSXDTV.Properties;
 using Pixela.PxDTVSDK;
 using Pixela.PxDTVSDK.Data;
@@ -696,7 +691,7 @@ namespace daldenia.PSXDTV.DTV
                                 ad.IsMultiLanguage = ai.ESMultiLingualFlag;
                                 ad.SamplingRate = (TVAudioSamplingRate)(byte)ai.SamplingRate;
 
-                                if (ai.ComponentType == AUDIO_COMPONENT_TYPE.AUDIO_COMPONENT_TYPE_MONO_2_LANGUAGE)
+                                if (ai.ComponentType == AUDIO_COMPONENT_TYPE.DUALMONO)
                                     ad.AudioName = TVLib.GetDualMonoLanguageStr(comp.GetDualMono(),
                                         ai.ISO639LanguageCode,
                                         ai.ISO639LanguageCode2);
@@ -791,7 +786,7 @@ namespace daldenia.PSXDTV.DTV
                     }
 
 
-                    VMR_VERSION vmr = BuildOptions.UseEvr ? VMR_VERSION.VMR_VERSION_9_EVR : VMR_VERSION.VMR_VERSION_7_VMR;
+                    VMR_VERSION vmr = BuildOptions.UseEvr ? VMR_VERSION.VMR_VERSION_9 : VMR_VERSION.VMR_VERSION_7;
 
                     // With no recording running the sound device is passed; on
                     // InvalidOperationException activation is retried without it only if playback
@@ -1488,12 +1483,12 @@ namespace daldenia.PSXDTV.DTV
                         key = TVKey.Num_0;
                     }
 
-                    // Implicit conversion from TVKey to KEY_CODE.
-                    KEY_CODE keyCode = key;
+                    // TVKey and KEY_CODE share their numbers.
+                    KEY_CODE keyCode = (KEY_CODE)key;
 
                     // F4 starts the browser and data collection when collection has not completed,
                     // before the key itself is sent.
-                    if (keyCode == KEY_CODE.KEY_F4 && DataCollectionState != DataCollectionStateType.Completed)
+                    if (keyCode == KEY_CODE.BMLBROWSER && DataCollectionState != DataCollectionStateType.Completed)
                     {
                         if (DataCollectionState == DataCollectionStateType.Inactive)
                         {
@@ -1607,7 +1602,7 @@ namespace daldenia.PSXDTV.DTV
                             break;
                         }
 
-                    case DTV_EVENT.DTVEVENT_CONTROL_ARIB_RESERVE_START:
+                    case DTV_EVENT.DTV_EVT_RESERVE_START_NOTIFY:
                         {
                             object[] param = (object[])args.Parameters;
                             ReserveStartData reseveStartData = new ReserveStartData();
@@ -1617,7 +1612,7 @@ namespace daldenia.PSXDTV.DTV
                             startReserveRecording(reseveStartData);
                             break;
                         }
-                    case DTV_EVENT.DTVEVENT_CONTROL_ARIB_RESERVE_STOP:
+                    case DTV_EVENT.DTV_EVT_RESERVE_STOP_NOTIFY:
                         {
                             object[] param = (object[])args.Parameters;
                             ReserveStopData reseveStopData = new ReserveStopData();
@@ -1629,7 +1624,7 @@ namespace daldenia.PSXDTV.DTV
                             break;
                         }
 
-                    case DTV_EVENT.DTVEVENT_CONTROL_ARIB_RECORD_START:
+                    case DTV_EVENT.DTV_EVT_RECORD_START:
                         {
                             object[] param = (object[])args.Parameters;
                             RecordStartData recordStartData = new RecordStartData();
@@ -1638,13 +1633,13 @@ namespace daldenia.PSXDTV.DTV
                             startUserRecording(recordStartData);
                             break;
                         }
-                    case DTV_EVENT.DTVEVENT_CONTROL_ARIB_CANCEL_RELIEF_RECORDING:
+                    case DTV_EVENT.DTV_EVT_CONTINUE_RECORDABLE:
                         {
                             startReliefRecording();
                             break;
                         }
 
-                    case DTV_EVENT.DTVEVENT_CONTROL_ARIB_RECORD_STOP:
+                    case DTV_EVENT.DTV_EVT_RECORD_STOP:
                         {
                             object[] param = (object[])args.Parameters;
                             RecordStopData recordStopData = new RecordStopData();
@@ -1655,18 +1650,18 @@ namespace daldenia.PSXDTV.DTV
                             break;
                         }
 
-                    case DTV_EVENT.DTVEVENT_CONTROL_ARIB_EPG_COLLECT:
+                    case DTV_EVENT.DTV_EVT_BROWSER_DATA_COLLECTION_START:
                         {
                             DataCollectionState = DataCollectionStateType.Collecting;
                             break;
                         }
 
-                    case DTV_EVENT.DTVEVENT_CONTROL_ARIB_EPG_COLLECT_COMPLETED:
+                    case DTV_EVENT.DTV_EVT_BROWSER_DATA_COLLECTION_END:
                         {
                             DataCollectionState = DataCollectionStateType.Completed;
                             break;
                         }
-                    case DTV_EVENT.DTVEVENT_CONTROL_ARIB_ICCARD:
+                    case DTV_EVENT.DTV_EVT_IC_CARD_STATE_CHANGED:
                         {
                             IcCardState state = (IcCardState)(ICCARD_STATE)((object[])args.Parameters)[0];
                             // Stored only when different, so repeated identical notices leave the
@@ -1715,7 +1710,7 @@ namespace daldenia.PSXDTV.DTV
                 if (record.ReservationID == reserveStartData.ReserveID &&
                     record.Broadcast == reserveStartData.Broadcast &&
                     record.Service.ServiceID == reserveStartData.ServiceID &&
-                    record.RecordResult == RecordResult.Recording)
+                    record.RecordResult == TvRecordResult.Success)
                 {
                     PSDebug.Log("TVLivePlayer  reserve record added  {0}", record.FilePath);
                     recs.Add(record);
@@ -1829,7 +1824,7 @@ namespace daldenia.PSXDTV.DTV
             // stop either succeeded or is the relief hand-off (relief started and the description
             // says relief); any other failure ends user recording.
             if (userStopRequested_ ||
-                (recordStopData.Status != RECORD_STATUS.RECORD_STATUS_SUCCESS &&
+                (recordStopData.Status != RECORD_STATUS.COMPLETE &&
                 (reliefRecordingStarted_ == false || (reliefRecordingStarted_ && recordStopData.Description != RECORD_STATUS_DESCRIPTION.RECORD_STATUS_DESCRIPTION_RELIEF))))
             {
 				/* 手動録画時プレビュー不具合について(対処不要?)

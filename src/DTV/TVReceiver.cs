@@ -2,6 +2,7 @@ using System;
 using Pixela.PxDTVSDK;
 using Pixela.PxDTVSDK.Data;
 using Pixela.PxDTVSDK.Interface;
+using Info = Pixela.PxDTVSDK.Info;
 
 namespace daldenia.PSXDTV.DTV
 {

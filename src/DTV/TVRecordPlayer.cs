@@ -303,7 +303,7 @@ namespace daldenia.PSXDTV.DTV
             {
                 // The end of the file is handled like a stop, but the resume point is reset to
                 // zero so the next resume starts from the beginning.
-                case DTV_EVENT.COMPONENT_REC_COMPLETED:
+                case DTV_EVENT.DTV_EVT_END_OF_FILE:
                     this.state_ = PlayState.Stopped;
                     this.playRate_ = 0;
 
@@ -323,12 +323,12 @@ namespace daldenia.PSXDTV.DTV
                     }
                     break;
 
-                case DTV_EVENT.COMPONENT_BML_START:
+                case DTV_EVENT.DTV_EVT_BROWSER_DATA_COLLECTION_START:
                     // 動作開始を検知
                     this.DataCollectionState = DataCollectionStateType.Collecting;
                     break;
 
-                case DTV_EVENT.COMPONENT_BML_COMPLETED:
+                case DTV_EVENT.DTV_EVT_BROWSER_DATA_COLLECTION_END:
                     // 動作完了を検知
                     this.DataCollectionState = DataCollectionStateType.Completed;
                     break;
@@ -389,6 +389,22 @@ namespace daldenia.PSXDTV.DTV
         {
             get { return this.playingRecord_; }
         }
+
+        /// <summary>
+        /// A record player shows no live stream and records nothing; its broadcast and service are
+        /// those of the playing record, and a record carries no EPG event.
+        /// </summary>
+        public PlayMode PlayMode { get { return PlayMode.None; } }
+        public RecordingMode RecordingMode { get { return RecordingMode.None; } }
+        public PDBROADCAST LastBroadcast
+        {
+            get { return this.playingRecord_ != null ? this.playingRecord_.Broadcast : PDBROADCAST.Unknown; }
+        }
+        public ushort LastService
+        {
+            get { return this.playingRecord_ != null ? this.playingRecord_.Service.ServiceID : TVPSType.PDSERVICE_INVALID; }
+        }
+        public EPGEvent GetCurrentEvent() { return null; }
 
         /// <summary>
         /// 現在の再生中録画の情報を返す
@@ -668,8 +684,8 @@ namespace daldenia.PSXDTV.DTV
                     {
                         key = TVKey.Num_0;
                     }
-                    // Uses the implicit conversion from TVKey to KEY_CODE.
-                    KEY_CODE code = key;
+                    // TVKey and KEY_CODE share their numbers.
+                    KEY_CODE code = (KEY_CODE)key;
 
                     // The BML browser key starts data collection until the collection completes,
                     // instead of being sent as a key press.
@@ -1225,7 +1241,7 @@ namespace daldenia.PSXDTV.DTV
                 if (this.tunerManager_.HasRecordingPlayer())
                 {
                     TVLivePlayer player = this.tunerManager_.GetTVLivePlayer(false);
-                    if (player.RecordingMode != TVRecordingMode.NoRecording)
+                    if (player.RecordingMode != RecordingMode.None)
                     {
                         RecordData recData = player.LastRecordData;
                         // The file being played counts as recording only when it matches the live
@@ -1320,7 +1336,7 @@ namespace daldenia.PSXDTV.DTV
             {
                 // Rejects playback while the live player is recording when that is not supported,
                 // matching the automatic stop in tunerManager__DTVEvent.
-                if (this.tunerManager_.GetTVLivePlayer(false).RecordingMode != TVRecordingMode.NoRecording)
+                if (this.tunerManager_.GetTVLivePlayer(false).RecordingMode != RecordingMode.None)
                 {
                     throw new InvalidOperationException(Resources.Record_PlayInRecordingNotSupported);
                 }

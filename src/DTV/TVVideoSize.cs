@@ -1,6 +1,5 @@
 namespace daldenia.PSXDTV.DTV
 {
-    using ResourceLib.StringResources;
 
     /// <summary>
     /// Represents the size of the TVVideo.

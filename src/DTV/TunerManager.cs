@@ -10,11 +10,10 @@ using Pixela.PxDTVSDK.Data;
 using Pixela.PxDTVSDK.Info;
 using Pixela.PxDTVSDK.Player;
 using Pixela.PxDTVSDK.Interface;
-using daldenia.Custom3;
 using daldenia.PSResourceLib;
 using daldenia.PSXDTV.Event;
 using daldenia.PSXDTV.Properties;
-using daldenia.PSXDTV.ThumbnailCache;
+using static daldenia.PSXDTV.DTV.ThumbnailCache;
 using daldenia.Util;
 
 namespace daldenia.PSXDTV.DTV
@@ -326,7 +325,7 @@ namespace daldenia.PSXDTV.DTV
 												liveView.UpperView, 
 												liveView.LowerView, 
 												uint.MaxValue, 
-												VMR_VERSION.VMR_9, 
+												VMR_VERSION.VMR_VERSION_9, 
 												SoundDevice,
 												onDTVEvent,
 												authenticationData);
@@ -351,7 +350,7 @@ namespace daldenia.PSXDTV.DTV
 														liveView.UpperView, 
 														liveView.LowerView, 
 														uint.MaxValue, 
-														VMR_VERSION.VMR_9, 
+														VMR_VERSION.VMR_VERSION_9, 
 														sndName,
 														onDTVEvent,
 														authenticationData);
@@ -614,8 +613,8 @@ namespace daldenia.PSXDTV.DTV
 				try
 				{
 					STREAM_MODE sm = tunerPlayerWrapper_.GetIRecorder().GetStreamMode(i);
-					if( sm == STREAM_MODE.Recording
-						|| sm == STREAM_MODE.CreateThumbnail )
+					if( sm == STREAM_MODE.RecordStateStart
+						|| sm == STREAM_MODE.RecordAndLive )
 					{
 						return  true;
 					}
@@ -732,7 +731,7 @@ namespace daldenia.PSXDTV.DTV
 			}
 			PSDebug.Log(s);
 
-			if( args.EventID == EventID.EIT_PF_UPDATED )
+			if( args.EventID == DTV_EVENT.DTV_EVT_TS_CURRENT_EVENT_UPDATED )
 			{
 				// The program information refresh is done before the event goes to subscribers.
 				currentEitPfUpdated(args.RecorderID);
@@ -971,7 +970,7 @@ namespace daldenia.PSXDTV.DTV
 												clearMsgForm.PlayView.UpperView,
 												clearMsgForm.PlayView.LowerView,
 												uint.MaxValue,
-												VMR_VERSION.VMR_9,
+												VMR_VERSION.VMR_VERSION_9,
 												sndName,
 												delegate(object sender, DTVEventArgs args) {},
 												authenticationData);

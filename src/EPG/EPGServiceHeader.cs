@@ -4,7 +4,6 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Text;
 using System.Windows.Forms;
 
-using daldenia.Drawing;
 using daldenia.PSXDTV.DTV;
 using daldenia.PSXDTV.Resource;
 using daldenia.PSResourceLib;

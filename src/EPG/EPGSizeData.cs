@@ -11,7 +11,6 @@ using daldenia.PSXDTV.Controls;
 using daldenia.PSResourceLib;
 using daldenia.PSResourceLib.Controls;
 using daldenia.PSResourceLib.Drawing;
-using daldenia.PSResourceLib.Util;
 
 namespace daldenia.PSXDTV.EPG
 {

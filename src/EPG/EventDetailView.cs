@@ -10,7 +10,6 @@ using daldenia.PSXDTV.Controls;
 using daldenia.PSXDTV.DTV;
 using daldenia.PSXDTV.Event;
 using daldenia.PSXDTV.Reserve;
-using daldenia.PSXDTV.Util;
 using daldenia.SystemServices;
 using daldenia.Util;
 

@@ -8,7 +8,6 @@ namespace daldenia.PSXDTV.Event
     using daldenia.PSResourceLib;
     using daldenia.PSXDTV.DTV;
     using daldenia.PSXDTV.Record;
-    using ResourceLib.StringResources;
 
     /// <summary>
     /// Interface of DTV Event Processsor

@@ -1,7 +1,6 @@
 using System;
 
 using Pixela.PxDTVSDK.Event;
-using daldenia.Collections;
 using daldenia.Util;
 using daldenia.PSXDTV.DTV;
 using daldenia.PSXDTV.Properties;
@@ -80,9 +79,9 @@ namespace daldenia.PSXDTV.Event
             }
             else
             {
-                // After a relief recording, a SAFE_RECORDING_STOP is the expected outcome, so it
+                // After a relief recording, a relief stop is the expected outcome, so it
                 // is not reported as a failure; any other cause is still reported.
-                if (!reliefRecordStarted_ || rsd.Description != RecordingError.SAFE_RECORDING_STOP)
+                if (!reliefRecordStarted_ || rsd.Description != Pixela.PxDTVSDK.Info.RECORD_STATUS_DESCRIPTION.RECORD_STATUS_DESCRIPTION_RELIEF)
                 {
                     TVLib.RecordingFailureMessage(rsd.Status, rsd.Description, false);
                 }

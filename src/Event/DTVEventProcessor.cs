@@ -104,7 +104,7 @@ namespace daldenia.PSXDTV.Event
 					break;
 				case Pixela.PxDTVSDK.Event.DTV_EVENT.DTV_EVT_CS_COMPLETE:
 					Pixela.PxDTVSDK.Event.SCAN_RESULT resultCS = (Pixela.PxDTVSDK.Event.SCAN_RESULT)((object[])args.Parameters)[0];
-					this.eventReceiver_.OnChannelScanCompleted(args.RecorderID, resultCS);
+					this.eventReceiver_.OnChannelScanCompleted(args.RecorderID, (ScanResult)resultCS);
 					break;
 				case Pixela.PxDTVSDK.Event.DTV_EVENT.DTV_EVT_EPGS_PROGRESS:
 					int progressEPGS = (int)((object[])args.Parameters)[0];
@@ -113,7 +113,7 @@ namespace daldenia.PSXDTV.Event
 					break;
 				case Pixela.PxDTVSDK.Event.DTV_EVENT.DTV_EVT_EPGS_COMPLETE:
 					Pixela.PxDTVSDK.Event.SCAN_RESULT resultEPGS = (Pixela.PxDTVSDK.Event.SCAN_RESULT)((object[])args.Parameters)[0];
-					this.eventReceiver_.OnEPGScanCompleted(args.RecorderID, resultEPGS);
+					this.eventReceiver_.OnEPGScanCompleted(args.RecorderID, (ScanResult)resultEPGS);
 					break;
 				case Pixela.PxDTVSDK.Event.DTV_EVENT.DTV_EVT_RECORD_START:
 					RecordStartData startData = new RecordStartData();
@@ -194,10 +194,10 @@ namespace daldenia.PSXDTV.Event
 					break;
 
 				case Pixela.PxDTVSDK.Event.DTV_EVENT.DTV_EVT_IC_CARD_STATE_CHANGED:
-					// The SDK's ICCARD_STATE value is assigned to the application's IcCardState
-					// type. This relies on a conversion between the two types. This event carries
+					// The SDK's ICCARD_STATE value is cast to the application's IcCardState
+					// type, which numbers the states alike. This event carries
 					// no recorder ID to the receiver.
-					daldenia.PSXDTV.DTV.IcCardState state = (Pixela.PxDTVSDK.Info.ICCARD_STATE)((object[])args.Parameters)[0];
+					daldenia.PSXDTV.DTV.IcCardState state = (daldenia.PSXDTV.DTV.IcCardState)(Pixela.PxDTVSDK.Info.ICCARD_STATE)((object[])args.Parameters)[0];
 					this.eventReceiver_.OnICCardStateChanged(state);
 					break;
 				case Pixela.PxDTVSDK.Event.DTV_EVENT.DTV_EVT_CAS_SUBSTITUTION_NOTIFY:

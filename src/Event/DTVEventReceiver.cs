@@ -43,21 +43,27 @@ namespace daldenia.PSXDTV.Event {
         internal virtual String OnParentalAuthentication(uint recorderId) {
             return null;
         }
+        /// <summary>
+        /// Likewise supplies no CAS location info and returns null.
+        /// </summary>
+        internal virtual String OnLocationInfoRequest(uint recorderId) {
+            return null;
+        }
         internal virtual void OnChannelScanProgress(uint recorderId, int numScanStep, int curScanStep) { }
         internal virtual void OnChannelScanCompleted(uint recorderId, ScanResult result) { }
         internal virtual void OnEPGScanProgress(uint recorderId, int numScanStep, int curScanStep) { }
         internal virtual void OnEPGScanCompleted(uint recorderId, ScanResult result) { }
-        internal virtual void OnRecordStarted(uint recorderId, Record.RecordStartData rsd) { }
-        internal virtual void OnRecordStopped(uint recorderId, Record.RecordStopData rsd) { }
+        internal virtual void OnRecordStarted(uint recorderId, RecordStartData rsd) { }
+        internal virtual void OnRecordStopped(uint recorderId, RecordStopData rsd) { }
         internal virtual void OnRecordRelief(uint recorderId) { }
-        internal virtual void OnReservePreliminaryNotify(uint recorderId, Reservation.ReservePreliminaryNotifyData rd) { }
-        internal virtual void OnReserveStartTuning(uint recorderId, Reservation.ReserveTuningData rd) { }
-        internal virtual void OnReserveStart(uint recorderId, Reservation.ReserveStartData rd) { }
-        internal virtual void OnReserveStop(uint recorderId, Reservation.ReserveStopData rd) { }
+        internal virtual void OnReservePreliminaryNotify(uint recorderId, ReservePreliminaryNotifyData rd) { }
+        internal virtual void OnReserveStartTuning(uint recorderId, ReserveTuningData rd) { }
+        internal virtual void OnReserveStart(uint recorderId, ReserveStartData rd) { }
+        internal virtual void OnReserveStop(uint recorderId, ReserveStopData rd) { }
         internal virtual void OnReserveStartDelayFollowing(uint recorderId, long reserveId) { }
         internal virtual void OnReserveCancelByDelayFollowing(uint recorderId, long cancelReserveId, long delayFollowReserveId) { }
         internal virtual void OnReserveDelayFollowingTimeout(uint recorderId, long reserveId) { }
-        internal virtual void OnReserveEventRelay(uint recorderId, Reservation.ReserveEventRelayData rd) { }
+        internal virtual void OnReserveEventRelay(uint recorderId, ReserveEventRelayData rd) { }
         internal virtual void OnBrowserServiceChangeRequest(uint recorderId, ServiceChangeRequestData scrd) { }
         internal virtual void OnBMLDateCollectionStateChanged(uint recorderId, DataCollectionStateType state) { }
         /// <summary>

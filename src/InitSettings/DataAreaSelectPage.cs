@@ -5,9 +5,7 @@ using System.Windows.Forms;
 
 using daldenia.PSXDTV;
 using daldenia.PSXDTV.Controls;
-using daldenia.PSXDTV.Util;
 using daldenia.PSXDTV.DTV;
-using daldenia.PSXDTV.UI;
 using daldenia.PSResourceLib;
 using daldenia.PSResourceLib.Controls;
 using daldenia.PSResourceLib.Drawing;
@@ -22,6 +20,7 @@ namespace daldenia.PSXDTV.InitSettings
 
         InitialSettingExec exec_ = null;
         InitialSettingPager pager_ = null;
+        Settings.SettingExec settingExec_ = null;
 
         private IContainer components = null;
         private PSLabel psLabel1;
@@ -64,6 +63,16 @@ namespace daldenia.PSXDTV.InitSettings
         }
 
         /// <summary>
+        /// The settings menu's form: the wizard's logic runs over a wizard exec on the same host,
+        /// and what it accepts is written through the settings exec at once.
+        /// </summary>
+        public DataAreaSelectPage(Settings.SettingExec exec, Settings.SettingPager pager)
+            : this(new InitialSettingExec(exec.SettingHost), null)
+        {
+            this.settingExec_ = exec;
+        }
+
+        /// <summary>
         /// Focus goes to the area list only while nothing is chosen.
         /// </summary>
         public override void EnterPage(EnterPageEventArgs args)
@@ -100,6 +109,11 @@ namespace daldenia.PSXDTV.InitSettings
             try
             {
                 this.exec_.ZipCode = this.zipCodeInput.Value;
+                if (this.settingExec_ != null)
+                {
+                    this.settingExec_.ZipCode = this.exec_.ZipCode;
+                    if (item != null) this.settingExec_.DataAreaCode = (int)item.Tag;
+                }
             }
             catch (Exception)
             {

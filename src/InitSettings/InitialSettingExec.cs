@@ -285,12 +285,12 @@ namespace daldenia.PSXDTV.InitSettings
         internal void StartEPGScan(DTV.IScanProgressReceiver receiver, DTV.ScanType scanType)
         {
             PSDebug.Log("InitialSettingExec.StartEPGScan  scanType={0}", scanType);
-            Pixela.PxDTVSDK.Info.BROADCAST bc = Pixela.PxDTVSDK.Info.BROADCAST.TERRESTRIAL;
+            Pixela.PxDTVSDK.Info.BROADCAST bc = Pixela.PxDTVSDK.Info.BROADCAST.Terrestrial;
             switch (scanType)
             {
-                case DTV.ScanType.EPG_TD: bc = Pixela.PxDTVSDK.Info.BROADCAST.TERRESTRIAL; break;
+                case DTV.ScanType.EPG_TD: bc = Pixela.PxDTVSDK.Info.BROADCAST.Terrestrial; break;
                 // CH_TDVS is accepted here too and runs a terrestrial EPG scan.
-                case DTV.ScanType.CH_TDVS: bc = Pixela.PxDTVSDK.Info.BROADCAST.TERRESTRIAL; break;
+                case DTV.ScanType.CH_TDVS: bc = Pixela.PxDTVSDK.Info.BROADCAST.Terrestrial; break;
                 case DTV.ScanType.EPG_BS: bc = Pixela.PxDTVSDK.Info.BROADCAST.BS; break;
                 case DTV.ScanType.EPG_CS: bc = Pixela.PxDTVSDK.Info.BROADCAST.CS; break;
                 default: throw new ArgumentException();

@@ -8,10 +8,8 @@ using daldenia.PSResourceLib;
 using daldenia.PSResourceLib.Drawing;
 using daldenia.PSResourceLib.Utils;
 using daldenia.PSResourceLib.Controls;
-using daldenia.PSResourceLib.IO;
 using daldenia.PSXDTV.Controls;
 using daldenia.PSXDTV.DTV;
-using daldenia.PSXDTV.Data;
 using daldenia.PSXDTV.Event;
 using daldenia.PSXDTV.Properties;
 using PSCommands = daldenia.PSResourceLib.PSCommands;
@@ -162,7 +160,7 @@ internal partial class InitialSettingView : DTVView {
 			
 			return true;
 
-		} else if (cmd == PSCommands.Exit && exec_.SettingResult == InitialSettingResult.NotYet) { 
+		} else if (cmd == PSCommands.Exit && exec_.SettingResult == SettingResult.NotCompleted) { 
 			// Exit asks only while the result is still NotYet; answering No consumes the command
 			// so the view stays.
 			DialogResult result = MessageDialog.Show(Resources.InitStg_QueryCancel, Resources.InitStg_Cancel,

@@ -1,14 +1,8 @@
 using System;
 using System.Windows.Forms;
 
-using daldenia.Util.AppSetting;
-using daldenia.Util.SystemInfo;
 using daldenia.PSResourceLib;
-using daldenia.PSResourceLib.Device;
 using daldenia.PSXDTV.DTV;
-using daldenia.PSXDTV.DTV.ChannelManager;
-using daldenia.PSXDTV.DTV.EpgInterpreter;
-using daldenia.PSXDTV.DTV.EpgManager;
 using daldenia.PSXDTV.Properties;
 using daldenia.SystemServices;
 

@@ -27,7 +27,7 @@ namespace daldenia.PSXDTV.InitSettings
             // デフォルトデバイスをリストの先頭に追加
             sndDevCombo.Items.Add(new PSComboBox.ComboBoxItemData(Properties.Resources.DefaultSoundDevice));
             // Index 0 is always the default-device entry, so device names start at index 1.
-            List<string> sndDevList = exec_.GetSoundDeviceList();
+            IList<string> sndDevList = exec_.GetSoundDeviceList();
             foreach (string devName in sndDevList) {
                 sndDevCombo.Items.Add(new PSComboBox.ComboBoxItemData(devName));
                 // If a name appears twice, the later match wins because the index is overwritten.

@@ -24,7 +24,7 @@ namespace daldenia.PSXDTV.LiveView {
 
         private int curVolume_;
         private bool nowRecording_;
-        private PlayState playState_ = PlayState.Stop;
+        private PlayState playState_ = PlayState.Stopped;
         private TimeSpan lastRecDur_ = new TimeSpan();
         private TimeSpan lastPlayTime_ = new TimeSpan();
 
@@ -105,7 +105,7 @@ namespace daldenia.PSXDTV.LiveView {
             // 通常の再生状態遷移では有り得ないが、万一TSファイルが途中から記録され始めた場合は考慮が必要。
             Debug.Assert(recDur >= playTime);
 
-            if (this.playState_ == PlayState.Stop) {
+            if (this.playState_ == PlayState.Stopped) {
                 if (recDur == lastRecDur_)
                     return;
                 // Hours drops whole days, so 1 h 2 min 3 s shows as " 1:02:03".

@@ -5,9 +5,6 @@ using daldenia.PSResourceLib;
 using daldenia.PSResourceLib.Controls;
 using daldenia.PSResourceLib.Drawing;
 using daldenia.PSXDTV.Controls;
-using daldenia.PSXDTV.Resources;
-using daldenia.PSXDTV.Services;
-using daldenia.PSXDTV.ExtCtrls;
 using daldenia.PSXDTV.DTV;
 
 namespace daldenia.PSXDTV.LiveView

@@ -414,9 +414,9 @@ namespace daldenia.PSXDTV.LiveView
 			try
 			{
 				#region number key
-				// Relies on Number1 to Number0 being contiguous in the enum; Number0 maps to 10,
-				// the tenth remote key.
-				if (PSCommands.Number1 <= cmd && cmd <= PSCommands.Number0)
+				// Relies on Number1 to Number0, Number11 and Number12 being contiguous in the enum;
+				// Number0 maps to 10, the tenth remote key.
+				if (PSCommands.Number1 <= cmd && cmd <= PSCommands.Number12)
 				{
 					// Example: Number3 gives 3.
 					this.cmdNumberKey((int)cmd - (int)PSCommands.Number1 + 1);
@@ -552,7 +552,7 @@ namespace daldenia.PSXDTV.LiveView
 			{
 				// If the browser fails to activate, the request is dropped. The state is then read
 				// again, because activation may change it.
-				if (curPlayer_.DataCollectionState == DataCollectionStateType.NoDataCollection)
+				if (curPlayer_.DataCollectionState == DataCollectionStateType.Inactive)
 				{
 					this.dataRequested_ = true;
 					if (!curPlayer_.ActivateBrowser())
@@ -607,8 +607,8 @@ namespace daldenia.PSXDTV.LiveView
 
 		private void cmdNumberKey(int num)
 		{
-			// Assumes TVKey.Key1 onward is contiguous. Example: num 3 gives Key1 + 2.
-			TVKey key = (TVKey)((int)TVKey.Key1 + (num - 1));
+			// Assumes TVKey.Num_1 onward is contiguous. Example: num 3 gives Num_1 + 2.
+			TVKey key = (TVKey)((int)TVKey.Num_1 + (num - 1));
 			// The data browser gets the digit first. A channel change happens only if the player
 			// is inactive or the browser does not take the key.
 			if (!curPlayer_.IsActive || !curPlayer_.RaiseBrowserKeyEvent(key))
@@ -852,7 +852,7 @@ namespace daldenia.PSXDTV.LiveView
 				bool isActive = false;
 				if (curPlayer_ != null)
 				{
-					if (curPlayer_.PlayerType == PlayerType.TVLive)
+					if (curPlayer_.PlayerType == TVPlayerType.Live)
 					{
 						isActive = livePlayer_.IsActive;
 					}

@@ -1,4 +1,3 @@
-using PSCmd = daldenia.PSCommandLib.PSCommands;
 
 namespace daldenia.PSXDTV.PushInfo
 {

@@ -57,7 +57,7 @@ namespace daldenia.PSXDTV.PushInfo
 				});
 
 				// 録画中注目番組を除外
-				if( txlp.RecordingMode != RecordingMode.NoRecording ) {
+				if( txlp.RecordingMode != RecordingMode.None ) {
 					currentRec = txlp.LastRecordData;
 				}
 

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using daldenia.PSResourceLib;
-using daldenia.PSResourceLib.Controls.PSListBox;
+using static daldenia.PSResourceLib.Controls.PSListBox;
 using daldenia.PSResourceLib.Utils;
 using daldenia.PSXDTV.Properties;
 

@@ -11,7 +11,6 @@ using daldenia.PSResourceLib.Drawing;
 using daldenia.PSResourceLib.Utils;
 using daldenia.PSXDTV.Controls;
 using daldenia.PSXDTV.DTV;
-using daldenia.PSXDTV.Util;
 using daldenia.Util;
 
 namespace daldenia.PSXDTV.Record
@@ -196,7 +195,7 @@ namespace daldenia.PSXDTV.Record
                 this.app_ = app;
                 this.discBurner_ = discBurner;
                 this.FreezeBounds();
-                if (this.discBurner_.DiscType == DiscType.DVD)
+                if (this.discBurner_.DiscType == DiscBurnFormat.DVD)
                 {
                     this.bkgndPainter_ = new ViewBackgroundPainter(this, "burnProgressView_DVD");
                 }

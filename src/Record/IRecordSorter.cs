@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 namespace daldenia.PSXDTV.Record
 {
-    using ResourceLib.StringResources;
 
     /// <summary>
     /// Interface the record sorter must implements.

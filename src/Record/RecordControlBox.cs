@@ -290,11 +290,11 @@ namespace daldenia.PSXDTV.Record
 		{
 			using (new WindowUpdateLock(this))
 			{
-				// Any state beyond None counts as loaded, enabling stop and, when built in,
+				// Any state beyond Stopped counts as loaded, enabling stop and, when built in,
 				// fast-forward and rewind.
-				stopButton.Enabled = (state > PlayState.None);
-				rewButton.Enabled = BuildOptions.SupportFfRew && (state > PlayState.None);
-				ffButton.Enabled = BuildOptions.SupportFfRew && (state > PlayState.None);
+				stopButton.Enabled = (state > PlayState.Stopped);
+				rewButton.Enabled = BuildOptions.SupportFfRew && (state > PlayState.Stopped);
+				ffButton.Enabled = BuildOptions.SupportFfRew && (state > PlayState.Stopped);
 				cmSkipButton.Enabled = state == PlayState.Playing ||
 									   state == PlayState.ChasePlaying ||
 									   state == PlayState.Paused;

@@ -2,12 +2,11 @@ using System.Drawing;
 
 using daldenia.PSResourceLib;
 using daldenia.PSResourceLib.Drawing;
-using daldenia.PSResourceLib.GraphicsLib;
+using static daldenia.PSResourceLib.GraphicsLib;
 using daldenia.PSResourceLib.Controls;
 using daldenia.PSXDTV.DTV;
 using daldenia.PSXDTV.Resource;
 using daldenia.PSResourceLib.Utils;
-using daldenia.PSXDTV.Utils;
 
 namespace daldenia.PSXDTV.Record {
     /// <summary>

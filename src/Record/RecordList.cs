@@ -268,7 +268,7 @@ namespace daldenia.PSXDTV.Record
             daldenia.PSXDTV.DTV.RecordData recordingData = null;
             // The recording in progress is hidden, identified by the FilePath of LastRecordData,
             // and only while RecordingMode is not None.
-            if (player.RecordingMode != AppRecordingMode.None)
+            if (player.RecordingMode != RecordingMode.None)
             {
                 recordingData = player.LastRecordData;
             }

@@ -60,7 +60,7 @@ namespace daldenia.PSXDTV.Record
 		/// </summary>
 		private InputInfoData[] recordInfoBar_ = new InputInfoData[]
 		{
-			new InputInfoData( RCKeys.Up, Properties.Resources.InputInfo_Back ),
+			new InputInfoData( RCKeys.Back, Properties.Resources.InputInfo_Back ),
 			new InputInfoData( RCKeys.Ok, Properties.Resources.InputInfoRecord_Play ),
 			new InputInfoData( RCKeys.Info, Properties.Resources.InputInfoRecord_RecordInfo ),
 			new InputInfoData( RCKeys.Blue, Properties.Resources.InputInfoRecord_Search ),
@@ -526,9 +526,9 @@ namespace daldenia.PSXDTV.Record
 
 				TVLivePlayer livePlayer = app_.GetTVLivePlayer( false );
 				RecordData playingRecord = null;
-				// While the live player is not Stopping, its last record is taken as the one in
+				// While the live player is recording, its last record is taken as the one in
 				// use and is left out of every bulk delete, including All.
-				if ( livePlayer.RecordingMode != RecordingMode.Stopping )
+				if ( livePlayer.RecordingMode != RecordingMode.None )
 				{
 					playingRecord = livePlayer.LastRecordData;
 				}
@@ -976,7 +976,7 @@ namespace daldenia.PSXDTV.Record
 		    this.Invalidate( true );
 		}
 
-		private void recordHeader_ColumnClicked( object sender, ColumnClickEventArgs e )
+		private void recordHeader_ColumnClicked( object sender, daldenia.PSResourceLib.Controls.ColumnClickEventArgs e )
 		{
 			RecordColumnType type = ( RecordColumnType )e.Column.Tag;
 			switch ( type )
@@ -1239,7 +1239,7 @@ namespace daldenia.PSXDTV.Record
 			this.recordHeader.Size = new Size( 661, 29 );
 			this.recordHeader.TabIndex = 26;
 			this.recordHeader.Text = "psHeader1";
-			this.recordHeader.ColumnClicked += new EventHandler<ColumnClickEventArgs>( this.recordHeader_ColumnClicked );
+			this.recordHeader.ColumnClicked += new EventHandler<daldenia.PSResourceLib.Controls.ColumnClickEventArgs>( this.recordHeader_ColumnClicked );
 			// 
 			// toggleViewAreaButton
 			// 

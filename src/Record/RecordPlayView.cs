@@ -133,7 +133,7 @@ namespace daldenia.PSXDTV.Record
 			{
 				// Playback during recording is refused here, before any handler is attached, so
 				// the catch below has nothing extra to undo.
-				if (BuildOptions.SupportRecordplayInRecording == false && app_.GetTVLivePlayer(false).RecordingMode != RecordingMode.NotRecording)
+				if (BuildOptions.SupportRecordplayInRecording == false && app_.GetTVLivePlayer(false).RecordingMode != RecordingMode.None)
 					throw new InvalidOperationException(P.Record_PlayInRecordingNotSupported);
 
 				dataRequested_ = false;
@@ -246,7 +246,7 @@ namespace daldenia.PSXDTV.Record
 				ImageCacheState state;
 
 				state = ThumbnailCache.GetCacheState(recordData);
-				if (state == ImageCacheState.NonCached)
+				if (state == ImageCacheState.NotExists)
 				{
 					// A thumbnail is only made once per record; the first frame is grabbed at the
 					// cache's thumbnail size.
@@ -314,9 +314,9 @@ namespace daldenia.PSXDTV.Record
 			{
 				if (PSCommands.UserPreset1 <= cmd && cmd <= PSCommands.UserPreset12)
 				{
-					// User presets 1 to 12 map in order onto keys User1 to User12, so UserPreset3
-					// sends User3.
-					TVKey key = (TVKey)(TVKey.User1 + (cmd - PSCommands.UserPreset1));
+					// User presets 1 to 12 map in order onto keys Num_1 to Num_12, so UserPreset3
+					// sends Num_3.
+					TVKey key = (TVKey)(TVKey.Num_1 + (cmd - PSCommands.UserPreset1));
 					this.recPlayer_.RaiseBrowserKeyEvent(key);
 					return true;
 				}
@@ -354,7 +354,7 @@ namespace daldenia.PSXDTV.Record
 				case PSCommands.Right: recPlayer_.RaiseBrowserKeyEvent(TVKey.Right); return true;
 				case PSCommands.Down: recPlayer_.RaiseBrowserKeyEvent(TVKey.Down); return true;
 				case PSCommands.Enter: recPlayer_.RaiseBrowserKeyEvent(TVKey.Enter); return true;
-				case PSCommands.Exit: recPlayer_.RaiseBrowserKeyEvent(TVKey.Back); return true;
+				case PSCommands.BmlPad_Back: recPlayer_.RaiseBrowserKeyEvent(TVKey.Back); return true;
 
 				case PSCommands.Teletext: recPlayer_.RaiseBrowserKeyEvent(TVKey.Back); return true;
 				case PSCommands.Blue: recPlayer_.RaiseBrowserKeyEvent(TVKey.ColorBlue); return true;
@@ -367,7 +367,7 @@ namespace daldenia.PSXDTV.Record
 				case PSCommands.Rewind2: this.cmdRewind(); return true;
 				case PSCommands.Stop: this.cmdStop(); return true;
 
-				case PSCommands.ChannelUp: this.showMenu(); return true;
+				case PSCommands.Menu: this.showMenu(); return true;
 				
 				case PSCommands.Hide:
 					Notify.HideAllNotify();
@@ -396,7 +396,7 @@ namespace daldenia.PSXDTV.Record
 			if (BuildOptions.SupportDataBroadcast)
 			{
 				// ブラウザが起動していないので起動する
-				if (recPlayer_.DataCollectionState == DataCollectionStateType.Disabled)
+				if (recPlayer_.DataCollectionState == DataCollectionStateType.Inactive)
 				{
 					dataRequested_ = true;
 

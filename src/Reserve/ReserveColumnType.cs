@@ -2,7 +2,6 @@ using System;
 
 namespace daldenia.PSXDTV.Reserve
 {
-    using RR = daldenia.PSResourceLib.StringResources;
 
     /// <summary>
     /// Type of Reserve Colmuns.<br></br>

@@ -9,7 +9,6 @@ using daldenia.PSResourceLib;
 using daldenia.PSResourceLib.Controls;
 using daldenia.PSResourceLib.Utils;
 using daldenia.PSResourceLib.Drawing;
-using daldenia.PSXDTV.Configuration;
 using daldenia.PSXDTV.Event;
 using daldenia.PSXDTV.DTV;
 using daldenia.Util;
@@ -384,7 +383,7 @@ namespace daldenia.PSXDTV.Reserve
 								// リピートの情報全て消す
 								if (rd.RepeatDayBits != 0)
 								{
-									List<ReserveData> reserves = dataAccess_.GetReserveList();
+									IList<ReserveData> reserves = dataAccess_.GetReserveList();
 									foreach (ReserveData rd2 in reserves)
 									{
 										if (rd2.OriginalReserveID == rd.OriginalReserveID)
@@ -482,14 +481,14 @@ namespace daldenia.PSXDTV.Reserve
 			new InputInfoData( RCKeys.BACK_MENU, Properties.Resources.InputInfo_Back ),
             new InputInfoData( RCKeys.ENTER, Properties.Resources.InputInfoReserve_New ),
             new InputInfoData( RCKeys.CHANNEL_UP, Properties.Resources.InputInfoReserve_New ),
-            new InputInfoData( RCKeys.RED, Properties.Resources.InputInfo_ToggleSidePlayer ),
+            new InputInfoData( RCKeys.Yellow, Properties.Resources.InputInfo_ToggleSidePlayer ),
             new InputInfoData( RCKeys.MENU, Properties.Resources.InputInfo_Menu ),
 		};
 		static InputInfoData[] reserveInfoBar_ = new InputInfoData[]{
 			new InputInfoData( RCKeys.BACK_MENU, Properties.Resources.InputInfo_Back ),
             new InputInfoData( RCKeys.ENTER, Properties.Resources.InputInfoReserve_Edit ),
             new InputInfoData( RCKeys.CHANNEL_UP, Properties.Resources.InputInfoReserve_New ),
-            new InputInfoData( RCKeys.RED, Properties.Resources.InputInfo_ToggleSidePlayer ),
+            new InputInfoData( RCKeys.Yellow, Properties.Resources.InputInfo_ToggleSidePlayer ),
             new InputInfoData( RCKeys.MENU, Properties.Resources.InputInfo_Menu ),
 		};
 		private void inputInfoBar_InputInfoDataClicked(object sender, InputInfoBarEventArgs args)

@@ -54,6 +54,8 @@ namespace daldenia.PSXDTV.Settings
             env_ = tunerPlayer_.GetIEnvironment();
 		}
 
+		internal IDTVSettingHost SettingHost { get { return stgHost_; } }
+
 		#region Information
 
         internal void OpenHelp()
@@ -390,13 +392,13 @@ namespace daldenia.PSXDTV.Settings
             switch (scanType)
             {
                 case ScanType.EPG_TD:
-                    scanBc = Pixela.PxDTVSDK.Info.BROADCAST.BROADCAST_TD; 
+                    scanBc = Pixela.PxDTVSDK.Info.BROADCAST.Terrestrial; 
                     break;
                 case ScanType.EPG_BS:
-                    scanBc = Pixela.PxDTVSDK.Info.BROADCAST.BROADCAST_BS;
+                    scanBc = Pixela.PxDTVSDK.Info.BROADCAST.BS;
                     break;
                 case ScanType.EPG_CS:
-                    scanBc = Pixela.PxDTVSDK.Info.BROADCAST.BROADCAST_CS;
+                    scanBc = Pixela.PxDTVSDK.Info.BROADCAST.CS;
                     break;
                 default:
                     throw new ArgumentException();

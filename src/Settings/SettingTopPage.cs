@@ -5,6 +5,7 @@ using daldenia.PSResourceLib;
 using daldenia.PSResourceLib.Controls;
 using daldenia.PSResourceLib.Utils;
 using daldenia.PSXDTV.Controls;
+using daldenia.PSXDTV.InitSettings;
 using daldenia.Util;
 
 namespace daldenia.PSXDTV.Settings

@@ -23,7 +23,7 @@ namespace daldenia.PSXDTV.Record.Burning
 			this.psClockLabel1 = new daldenia.PSResourceLib.Controls.PSClockLabel();
 			this.totalTimeLabel = new daldenia.PSResourceLib.Controls.PSLabel();
 			this.psLabel3 = new daldenia.PSResourceLib.Controls.PSLabel();
-			this.discSizeBar = new daldenia.PSXDTV.Record.DiscSizeBar();
+			this.discSizeBar = new daldenia.PSXDTV.Record.Burning.DiscSizeBar();
 			this.SuspendLayout();
 			// 
 			// nextButton
@@ -157,6 +157,6 @@ namespace daldenia.PSXDTV.Record.Burning
 		private daldenia.PSResourceLib.Controls.PSRadioBox bdWriteRadio;
 		private daldenia.PSResourceLib.Controls.PSRadioBox dvdWriteRadio;
 		private daldenia.PSResourceLib.Controls.PSButton nextButton;
-		private daldenia.PSXDTV.Record.DiscSizeBar discSizeBar;
+		private daldenia.PSXDTV.Record.Burning.DiscSizeBar discSizeBar;
 	}
 }

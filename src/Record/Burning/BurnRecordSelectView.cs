@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 
 using daldenia.Util;
-using daldenia.Util.Text;
 using daldenia.PSResourceLib;
 using daldenia.PSResourceLib.Utils;
 using daldenia.PSResourceLib.Controls;
@@ -14,8 +13,6 @@ using daldenia.PSXDTV.DTV;
 using daldenia.PSXDTV.Record;
 using daldenia.PSXDTV.Controls;
 using daldenia.PSXDTV.Properties;
-using daldenia.PSXDTV.Cooperator.Client;
-using daldenia.PSXDTV.Cooperator.CoopServiceReference;
 
 namespace daldenia.PSXDTV.Record.Burning
 {
@@ -49,11 +46,11 @@ namespace daldenia.PSXDTV.Record.Burning
 
 			// On BD-capable builds both radios are shown and BD starts selected; otherwise the
 			// radios are hidden and DVD is forced, so startWrite always passes false.
-			if (Record.BuildOptions.SupportBdWritting)
+			if (BuildOptions.SupportBdWritting)
 			{
 				bkgndPainter_ = new ViewBackgroundPainter(this, "recordBurnSelectView_BD");
 
-				discSizeBar.BarType = Record.DiscBarType.Both;
+				discSizeBar.BarType = DiscBarType.Both;
 				discSizeBar.ActiveDiscType = DiscType.Bd;
 
 				bdWriteRadio.Checked = true;
@@ -65,7 +62,7 @@ namespace daldenia.PSXDTV.Record.Burning
 			{
 				bkgndPainter_ = new ViewBackgroundPainter(this, "recordBurnSelectView_DVD");
 
-				discSizeBar.BarType = Record.DiscBarType.Dvd;
+				discSizeBar.BarType = DiscBarType.Dvd;
 
 				bdWriteRadio.Checked = false;
 				dvdWriteRadio.Checked = true;
@@ -142,7 +139,7 @@ namespace daldenia.PSXDTV.Record.Burning
 				// The disc-mode keys are always consumed, even when the build cannot write that
 				// disc type, so they never reach the base handler.
 				case PSCommands.DISCBURN_BD_MODE:
-					if (Record.BuildOptions.SupportBdWritting)
+					if (BuildOptions.SupportBdWritting)
 					{
 						bdWriteRadio.Checked = true;
 					}
@@ -150,7 +147,7 @@ namespace daldenia.PSXDTV.Record.Burning
 					return true;
 
 				case PSCommands.DISCBURN_DVD_MODE:
-					if (Record.BuildOptions.SupportDvdWritting)
+					if (BuildOptions.SupportDvdWritting)
 					{
 						dvdWriteRadio.Checked = true;
 					}

@@ -1236,8 +1236,8 @@ namespace daldenia.PSXDTV.Record.Burning
     {
       PSDebug.Log("DiscBurner  complete  {0}", result);
 
-      // Any result other than Success leaves the status at Failure.
-      lastStatus_ = result == DiscBurnResult.Success ? DiscBurnStatus.Success : DiscBurnStatus.Failure;
+      // Any result other than Success leaves the status at Failed.
+      lastStatus_ = result == DiscBurnResult.Success ? DiscBurnStatus.Completed : DiscBurnStatus.Failed;
       eventReceiver_.BurnCompleted(result);
     }
 

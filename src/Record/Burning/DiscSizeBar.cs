@@ -9,7 +9,7 @@ using System.Windows.Forms;
 using daldenia.PSResourceLib;
 using daldenia.PSResourceLib.Controls;
 using daldenia.PSResourceLib.Utils;
-using daldenia.PSResourceLib.GraphicsLib;
+using static daldenia.PSResourceLib.GraphicsLib;
 
 internal class DiscSizeBar : PSControl
 {

@@ -31,6 +31,11 @@ namespace daldenia.Util
 			ExceptionMessage(ex, ex != null? ex.Message: null, null, MessageBoxIcon.Exclamation);
 		}
 
+		internal static void ExceptionMessage(Exception ex, string msg)
+		{
+			ExceptionMessage(ex, msg, null, MessageBoxIcon.Exclamation);
+		}
+
 		internal static void ExceptionMessage(Exception ex, string msg, string title)
 		{
 			ExceptionMessage(ex, msg, title, MessageBoxIcon.Exclamation);
