@@ -857,11 +857,11 @@ namespace daldenia.PSXDTV.DTV
 			bool blFind = false;
 			foreach( Process p in ps )
 			{
-				string pname = p.ProcessName;
 				// Reading details of some processes can throw; such processes are ignored so the
 				// scan can go on.
 				try
 				{
+					string pname = p.ProcessName;
 					// These system process names are skipped before any list lookup.
 					if( pname == "svchost" || pname == "services" )
 					{

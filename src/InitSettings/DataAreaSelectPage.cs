@@ -72,6 +72,12 @@ namespace daldenia.PSXDTV.InitSettings
             this.settingExec_ = exec;
         }
 
+        /// <summary>The name the settings path shows.</summary>
+        public static string PageName
+        {
+            get { return Properties.Resources.StgPage_DataBroadcast; }
+        }
+
         /// <summary>
         /// Focus goes to the area list only while nothing is chosen.
         /// </summary>

@@ -161,7 +161,7 @@ internal partial class InitialSettingView : DTVView {
 			return true;
 
 		} else if (cmd == PSCommands.Exit && exec_.SettingResult == SettingResult.NotCompleted) { 
-			// Exit asks only while the result is still NotYet; answering No consumes the command
+			// Exit asks only while the result is still NotCompleted; answering No consumes the command
 			// so the view stays.
 			DialogResult result = MessageDialog.Show(Resources.InitStg_QueryCancel, Resources.InitStg_Cancel,
 				MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2);

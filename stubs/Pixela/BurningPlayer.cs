@@ -63,7 +63,6 @@ namespace Pixela.PxBurningPlayer
 		/// <summary>The record being written, its title on the disc, and how far it is.</summary>
 		private string source_;
 		private byte[] title_;
-		private long position_;
 		private volatile bool abort_;
 
 		internal Burner(BURNING_FORMAT format, DTVEventHandler callback)
@@ -82,15 +81,11 @@ namespace Pixela.PxBurningPlayer
 			get { return File.Exists(Path.Combine(Disc, "FINALIZED")); }
 		}
 
-		public long GetTotalDiscSpace()
-		{
-			return format_ == BURNING_FORMAT.BURN_FORMAT_BD ? 25000000000L : 4700000000L;
-		}
-
-		public long GetFreeDiscSpace()
+		private long freeDiscSpace()
 		{
 			Check.Disc(Directory.Exists(Disc), DISC_ERROR.DISC_ERROR_NO_DISC);
-			return finalized ? 0 : GetTotalDiscSpace() - new DirectoryInfo(Disc).GetFiles().Sum(f => f.Length);
+			long total = format_ == BURNING_FORMAT.BURN_FORMAT_BD ? 25000000000L : 4700000000L;
+			return finalized ? 0 : total - new DirectoryInfo(Disc).GetFiles().Sum(f => f.Length);
 		}
 
 		#region IDriveInfo
@@ -112,15 +107,12 @@ namespace Pixela.PxBurningPlayer
 			new Thread(() => raise(DTV_EVENT.DTV_EVT_BURNING_DOWNLOAD_KEY_PACHT_RESULT, DOWNLOAD_KEY_RESULT.DL_SUCCESS)).Start();
 			return 0;
 		}
-
-		/// <summary>Not written: the program never calls it.</summary>
-		public int SetProxyAuthInfo(string userID, string password) { throw new NotImplementedException(); }
 		#endregion
 
 		#region IDiscInfo
 		public ExDiscInfo GetExDiscInfo()
 		{
-			return new ExDiscInfo { FreeDiscSpace = GetFreeDiscSpace(), Formattable = true, Type = (int)format_ };
+			return new ExDiscInfo { FreeDiscSpace = freeDiscSpace(), Formattable = true, Type = (int)format_ };
 		}
 
 		public int SetDiscTitle(byte[] titleASCII, STRING_CODE code, byte[] title)
@@ -129,16 +121,6 @@ namespace Pixela.PxBurningPlayer
 			File.WriteAllBytes(Path.Combine(Disc, "TITLE"), title);
 			return 0;
 		}
-
-		// Not written: the program never calls these (its proxy only forwards them).
-		public DiscInfo GetDiscInfo() { throw new NotImplementedException(); }
-		public int GetDiscTitle(out byte[] titleASCII, out STRING_CODE code, out byte[] title) { throw new NotImplementedException(); }
-		public bool GetExtendedFileEntry(string path) { throw new NotImplementedException(); }
-		public FormatStatus GetFormatStatus() { throw new NotImplementedException(); }
-		public int GetMaxWritingSpeed() { throw new NotImplementedException(); }
-		public int GetNumOfChapters() { throw new NotImplementedException(); }
-		public int GetNumOfPlayItems() { throw new NotImplementedException(); }
-		public int GetNumOfPlayLists() { throw new NotImplementedException(); }
 		#endregion
 
 		#region IPlayList
@@ -147,13 +129,9 @@ namespace Pixela.PxBurningPlayer
 			title_ = title;
 			return 0;
 		}
-
-		// Not written: the program never calls these.
-		public int SetOriginalPlayList(byte[] titleASCII, STRING_CODE code, byte[] title, long[] chapterList, CutItem[] cutItemList) { throw new NotImplementedException(); }
-		public int SetUserDefinedPlayList(byte[] titleASCII, STRING_CODE code, byte[] title, long[] chapterList, PlayItem[] playItemList) { throw new NotImplementedException(); }
 		#endregion
 
-		#region IBurning, IBurningInfo
+		#region IBurning
 		/// <summary>Takes a recorded file that may still be copied: copy-once once, ten-copy ten times.</summary>
 		public int InitializeBurning(string fileName)
 		{
@@ -163,7 +141,6 @@ namespace Pixela.PxBurningPlayer
 			if (r.CopyMode == COPY_MODE.COPY_ONCE && copies >= 1 || r.CopyMode == COPY_MODE.COPY_TEN && copies >= 10) return -1;
 			source_ = fileName;
 			title_ = null;
-			position_ = 0;
 			return 0;
 		}
 
@@ -178,7 +155,7 @@ namespace Pixela.PxBurningPlayer
 				foreach (string f in Directory.GetFiles(Disc)) File.Delete(f);
 			}
 			Check.Disc(!finalized, DISC_ERROR.DISC_ERROR_WRITE_PROTECT);
-			Check.Disc(GetFreeDiscSpace() >= GetSourceFileSize(), DISC_ERROR.DISC_ERROR_DISC_FULL);
+			Check.Disc(freeDiscSpace() >= new FileInfo(source_).Length, DISC_ERROR.DISC_ERROR_DISC_FULL);
 			abort_ = false;
 			new Thread(() => write(leaveDiscOpen)).Start();
 			return 0;
@@ -191,12 +168,15 @@ namespace Pixela.PxBurningPlayer
 			try {
 				using (FileStream from = new FileStream(source_, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
 				using (FileStream to = new FileStream(target, FileMode.Create)) {
-					byte[] buffer = new byte[1 << 16];
+					// A hundredth of the record every 20 ms, so the progress moves as on a real writer.
+					byte[] buffer = new byte[Math.Max(1, from.Length / 100)];
+					long position = 0;
 					int n;
 					while (!abort_ && (n = from.Read(buffer, 0, buffer.Length)) > 0) {
 						to.Write(buffer, 0, n);
-						position_ += n;
-						raise(DTV_EVENT.DTV_EVT_BURNING_PROGRESS_BURNING, (int)(position_ * 100 / Math.Max(1, from.Length)), position_);
+						position += n;
+						raise(DTV_EVENT.DTV_EVT_BURNING_PROGRESS_BURNING, (int)(position * 100 / Math.Max(1, from.Length)), position);
+						Thread.Sleep(20);
 					}
 				}
 				if (abort_) {
@@ -220,7 +200,6 @@ namespace Pixela.PxBurningPlayer
 		/// <summary>Writes the record again, onto the disc now in the writer.</summary>
 		public int ResumeBurning(bool eraseDisc, bool ejectDisc, bool leaveDiscOpen)
 		{
-			position_ = 0;
 			return StartBurning(eraseDisc, ejectDisc, leaveDiscOpen);
 		}
 
@@ -243,17 +222,6 @@ namespace Pixela.PxBurningPlayer
 			Directory.Move(Disc, Disc + "-" + DateTime.Now.ToString("yyyyMMdd-HHmmss"));
 			return 0;
 		}
-
-		public long GetSourceFileSize() { return source_ == null ? 0 : new FileInfo(source_).Length; }
-		public long GetEstimatedOutputSize() { return GetSourceFileSize(); }
-		public long GetPosition() { return position_; }
-
-		// Not written: the program never calls these.
-		public int CloseDisc() { throw new NotImplementedException(); }
-		public TimeSpan GetEstimatedBurningTime(string fileName) { throw new NotImplementedException(); }
-		public int NotifySuspendEvent() { throw new NotImplementedException(); }
-		public int SetAudioStream(byte componentTag, DUAL_MONO dualMono) { throw new NotImplementedException(); }
-		public int SetSplitPoint(long splitPoint) { throw new NotImplementedException(); }
 		#endregion
 	}
 }

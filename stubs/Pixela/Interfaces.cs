@@ -181,39 +181,21 @@ namespace Pixela.PxDTVSDK.Interface
 	public interface IBurning
 	{
 		int AbortBurning();
-		int CloseDisc();
 		int Eject();
 		int FinishBurning();
-		TimeSpan GetEstimatedBurningTime(string fileName);
 		int InitializeBurning(string fileName);
-		int NotifySuspendEvent();
 		int ResumeBurning(bool eraseDisc, bool ejectDisc, bool leaveDiscOpen);
-		int SetAudioStream(byte componentTag, DUAL_MONO dualMono);
 		int SetBitrate(int rate);
-		int SetSplitPoint(long splitPoint);
 		int StartBurning(bool eraseDisc, bool ejectDisc, bool leaveDiscOpen);
 	}
 
 	public interface IBurningInfo
 	{
-		long GetEstimatedOutputSize();
-		long GetPosition();
-		long GetSourceFileSize();
 	}
 
 	public interface IDiscInfo
 	{
-		DiscInfo GetDiscInfo();
-		int GetDiscTitle(out byte[] titleASCII, out STRING_CODE code, out byte[] title);
 		ExDiscInfo GetExDiscInfo();
-		bool GetExtendedFileEntry(string path);
-		FormatStatus GetFormatStatus();
-		long GetFreeDiscSpace();
-		int GetMaxWritingSpeed();
-		int GetNumOfChapters();
-		int GetNumOfPlayItems();
-		int GetNumOfPlayLists();
-		long GetTotalDiscSpace();
 		int SetDiscTitle(byte[] titleASCII, STRING_CODE code, byte[] title);
 	}
 
@@ -224,13 +206,10 @@ namespace Pixela.PxDTVSDK.Interface
 		KEY_STATUS GetKeyStatus(KEY_TYPE type);
 		int GetNumOfDrives();
 		int SelectDrive(int index);
-		int SetProxyAuthInfo(string userID, string password);
 	}
 
 	public interface IPlayList
 	{
 		int SetOriginalPlayList(byte[] titleASCII, STRING_CODE code, byte[] title, long[] chapterList);
-		int SetOriginalPlayList(byte[] titleASCII, STRING_CODE code, byte[] title, long[] chapterList, CutItem[] cutItemList);
-		int SetUserDefinedPlayList(byte[] titleASCII, STRING_CODE code, byte[] title, long[] chapterList, PlayItem[] playItemList);
 	}
 }

@@ -61,10 +61,9 @@ namespace daldenia.PSXDTV.Record.Burning
 
             // Registers only the first drive whose DriveType is CDRom, because the loop breaks
             // after setting one bit. For example, if D: is the first, bit 3 gives UnitMask 0x8.
-            for (int i = 0; i < 26; i++)
+            foreach (System.IO.DriveInfo info in System.IO.DriveInfo.GetDrives())
             {
-              string drive = (char)('A' + i) + ":";
-              System.IO.DriveInfo info = new System.IO.DriveInfo(drive);
+              int i = info.Name[0] - 'A';
               if (info.DriveType == System.IO.DriveType.CDRom)
               {
                 broadcastVolume.UnitMask |= (uint)(1 << (int)i);
@@ -271,10 +270,11 @@ namespace daldenia.PSXDTV.Record.Burning
     {
       PSDebug.Log("DiscBurner.Dispose");
 
-      // Destroying the handle sends WM_DESTROY, which unregisters the device notification.
+      // Destroying the handle sends WM_DESTROY, which unregisters the device notification. Mono
+      // destroys only control windows; there nothing was registered, so the handle is released.
       if (watchWindow_.Handle != IntPtr.Zero)
       {
-        watchWindow_.DestroyHandle();
+        if (Environment.OSVersion.Platform == PlatformID.Win32NT) watchWindow_.DestroyHandle(); else watchWindow_.ReleaseHandle();
       }
 
       if (discBurnThread_ != null)

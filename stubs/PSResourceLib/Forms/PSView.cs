@@ -95,6 +95,12 @@ namespace daldenia.PSResourceLib.Controls
 			Freezed = true;
 		}
 
+		/// <summary>Mono makes no window for a null caption, and a panel's Text may be left null.</summary>
+		protected override CreateParams CreateParams
+		{
+			get { CreateParams cp = base.CreateParams; cp.Caption = cp.Caption ?? ""; return cp; }
+		}
+
 		protected override void OnPaintBackground(PaintEventArgs e)
 		{
 			if (!NoPaint)
