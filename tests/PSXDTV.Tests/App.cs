@@ -69,7 +69,7 @@ namespace PSXDTV.Tests
 				ui_.Start();
 			}
 			app.Form = Wait(() => findMainForm(), 30000);
-			app.WaitFor(() => app.Form.IsHandleCreated);
+			Wait(() => app.Form.IsHandleCreated ? app.Form : null);
 			return app;
 		}
 
