@@ -219,7 +219,7 @@ namespace Pixela.PxBurningPlayer
 		public int Eject()
 		{
 			if (!Directory.Exists(Disc)) return -1;
-			Directory.Move(Disc, Disc + "-" + DateTime.Now.ToString("yyyyMMdd-HHmmss"));
+			Directory.Move(Disc, Disc + "-" + DateTime.Now.ToString("yyyyMMdd-HHmmss-fff"));
 			return 0;
 		}
 		#endregion
