@@ -42,24 +42,18 @@ internal partial class ChannelScanPage : Controls.PSSettingPage {
 	}
 
 	//==========================================================================
-	public override bool ValidateInput(bool next) {
-	//==========================================================================
-		PSComboBox.ComboBoxItemData sel = tvAreaCombo.SelectedItem;
-		if (next && sel == null) {
-			MessageDialog.Show(Resources.ChScan_AreaNotSelected, Resources.AppName, MessageBoxIcon.Warning);
-			tvAreaCombo.Focus();
-			return false;
-		}
-		if (sel != null) exec_.TVAreaCode = (int)sel.Tag;
-		return true;
-	}
-
-	//==========================================================================
 	// Events
 	//==========================================================================
 	private void startScanButton_Click(object sender, EventArgs e) {
 
-		if (!ValidateInput(true)) return;
+		// The area is needed only to scan; leaving the page without one is allowed.
+		PSComboBox.ComboBoxItemData sel = tvAreaCombo.SelectedItem;
+		if (sel == null) {
+			MessageDialog.Show(Resources.ChScan_AreaNotSelected, Resources.AppName, MessageBoxIcon.Warning);
+			tvAreaCombo.Focus();
+			return;
+		}
+		exec_.TVAreaCode = (int)sel.Tag;
 
 		ChannelScanDialog dialog;
 		try {
