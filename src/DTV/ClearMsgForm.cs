@@ -111,6 +111,7 @@ namespace daldenia.PSXDTV.DTV
         /// </summary>
         private void ClearDataForm_Load(object sender, EventArgs e)
         {
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT) return; // user32's system menu is Windows only
             IntPtr hMenu = GetSystemMenu(new HandleRef(this, Handle), false);
             DeleteMenu(hMenu, SC_CLOSE, MF_BYCOMMAND);
         }

@@ -2,6 +2,7 @@
 // does after its checks, on a UI thread of its own, and runs test code on that thread.
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -57,6 +58,7 @@ namespace PSXDTV.Tests
 			PDSetting.Save();
 			// PSResControls may be made once a process; each start stands for a new process.
 			typeof(PSResControls).GetField("instance_", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			freePipes();
 			StartupOptions.StartupView = view;
 			StartupOptions.NoSplash = true;
 
@@ -71,6 +73,18 @@ namespace PSXDTV.Tests
 			app.Form = Wait(() => findMainForm(), 30000);
 			Wait(() => app.Form.IsHandleCreated ? app.Form : null);
 			return app;
+		}
+
+		/// <summary>
+		/// Mono keeps the pipe of a closed host busy for the rest of the process (its NamedPipeServerStream.SharedServer
+		/// stays counted), so a later host on the same address never answers: frees them, as a new process would have.
+		/// </summary>
+		static void freePipes()
+		{
+			Type shared = typeof(System.IO.Pipes.NamedPipeServerStream).GetNestedType("SharedServer", BindingFlags.NonPublic);
+			System.Collections.IDictionary servers = (System.Collections.IDictionary)shared.GetField("s_servers", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			foreach (object s in new System.Collections.ArrayList(servers.Values))
+				shared.GetMethod("Dispose", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(s, new object[] { true });
 		}
 
 		/// <summary>The main form, held by the window that Application.Run runs, even while it stays hidden.</summary>
@@ -126,11 +140,24 @@ namespace PSXDTV.Tests
 			throw new TimeoutException();
 		}
 
-		/// <summary>Quits as the tray menu's exit does and waits for normalStartup to return.</summary>
+		/// <summary>Waits for normalStartup to return after the program quit by itself.</summary>
+		internal bool WaitForEnd()
+		{
+			return ended_.WaitOne(30000);
+		}
+
+		/// <summary>
+		/// Quits as another process's forced Terminate does (no question about recordings or reservations), after
+		/// closing any dialog a failed test left open, and waits for normalStartup to return.
+		/// </summary>
 		public void Dispose()
 		{
 			if (!ended_.WaitOne(0)) {
-				Form.BeginInvoke((Action)(() => Dtv.ShutdownApp()));
+				Run(() => {
+					foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+						f.DialogResult = DialogResult.Cancel;
+				});
+				typeof(MainForm).GetMethod("onTerminateRequest", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Form, new object[] { true, true });
 				Assert.True(ended_.WaitOne(30000));
 			}
 			Assert.Equal(AppResult.Success, result_);

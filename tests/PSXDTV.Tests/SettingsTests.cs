@@ -125,7 +125,9 @@ namespace PSXDTV.Tests
 		[Fact]
 		public void ChannelScanRefusesWithoutAnAreaThenRescansAndShowsTheResult()
 		{
-			using (open(typeof(ChannelStgTopPage), typeof(ChannelScanPage))) {
+			using (open(typeof(ChannelStgTopPage))) {
+				env.TerrestrialAreaCode = 0;	// as before the setup wizard chose one
+				go(typeof(ChannelScanPage));
 				Assert.Null(get<PSComboBox>("tvAreaCombo", c => null).SelectedItem);
 				focus("startScanButton");
 				Assert.Contains(Resources.ChScan_AreaNotSelected, message(PSCommands.Enter));
