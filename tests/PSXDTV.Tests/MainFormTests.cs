@@ -5,7 +5,6 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using daldenia.PSResourceLib;
 using daldenia.PSResourceLib.Controls;
