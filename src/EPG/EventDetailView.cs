@@ -437,7 +437,7 @@ namespace daldenia.PSXDTV.EPG {
 				reserveButton.Enabled = allowrec;
 
 				//放送終了後は [番組を予約] ボタンを無効にする。
-				reserveButton.Enabled = (DateTime.Now < ev.EndTime);
+				reserveButton.Enabled = allowrec && (DateTime.Now < ev.EndTime);
 				epgInfoBar_[(int)InfoBarIndex.Reserve].Visible = true;
 			}
 			else {

@@ -73,7 +73,8 @@ namespace daldenia.PSResourceLib.Controls
 			SystemEvents.PowerModeChanged += powerModeChanged;
 		}
 
-		public static Size PreferedMinimumFormSize { get { return new Size(640, 400); } }
+		/// <summary>The views' design size: they are shown at ratio 1, not scaled to the window.</summary>
+		public static Size PreferedMinimumFormSize { get { return new Size(960, 540); } }
 
 		public PSView ActiveView { get { return activeView_; } }
 
