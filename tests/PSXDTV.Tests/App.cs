@@ -114,14 +114,20 @@ namespace PSXDTV.Tests
 			Run(() => Dtv.DataAccess.ClearServiceList(PDBROADCAST.TD));
 		}
 
+		/// <summary>Runs on the UI thread; a UI thread that no longer answers fails the test instead of hanging it.</summary>
 		internal T Run<T>(Func<T> f)
 		{
-			return (T)Form.Invoke(f);
+			if (!Form.InvokeRequired)
+				return f();
+			IAsyncResult r = Form.BeginInvoke(f);
+			if (!r.AsyncWaitHandle.WaitOne(60000))
+				throw new TimeoutException();
+			return (T)Form.EndInvoke(r);
 		}
 
 		internal void Run(Action a)
 		{
-			Form.Invoke(a);
+			Run(() => { a(); return true; });
 		}
 
 		/// <summary>Polls the condition on the UI thread until it holds.</summary>

@@ -121,7 +121,8 @@ namespace daldenia.PSResourceLib.Controls
 		protected override void OnMouseClick(MouseEventArgs e)
 		{
 			base.OnMouseClick(e);
-			foreach (KeyValuePair<Rectangle, InputInfoData> hit in hits_)
+			// A copy: a handler may open a dialog, and painting then refills the list.
+			foreach (KeyValuePair<Rectangle, InputInfoData> hit in hits_.ToArray())
 			{
 				// Each key's value is that of the command it gives.
 				if (hit.Key.Contains(e.Location) && InputInfoDataClicked != null)
