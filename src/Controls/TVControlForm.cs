@@ -36,6 +36,19 @@ namespace daldenia.PSXDTV.Controls
             return false;
         }
 
+        /// <summary>
+        /// Closing by the user only hides the window, so its owner can show the same window again.
+        /// </summary>
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                Hide();
+            }
+            base.OnFormClosing(e);
+        }
+
         protected override void OnPaintBackground(PaintEventArgs e)
         {
             if (bkgndImage_ == null)

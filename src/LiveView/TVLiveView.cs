@@ -177,7 +177,7 @@ namespace daldenia.PSXDTV.LiveView
 
 		protected override void Dispose(bool disposing)
 		{
-			if (dataCtrlBox_ != null)
+			if (disposing && dataCtrlBox_ != null)
 			{
 				this.dataCtrlBox_.Dispose();
 				this.dataCtrlBox_ = null;

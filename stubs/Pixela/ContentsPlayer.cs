@@ -68,7 +68,7 @@ namespace Pixela.PxDTVSDK.Player
 		private DTVEventHandler callback_;
 		internal readonly Picture Picture;
 		internal readonly Selection Selection;
-		internal readonly Browser Browser = new Browser();
+		internal readonly Browser Browser;
 		private readonly Timer clock_;
 		/// <summary>The details of the record being played, or null.</summary>
 		private XElement rec_;
@@ -81,6 +81,7 @@ namespace Pixela.PxDTVSDK.Player
 		{
 			callback_ = callback;
 			Picture = new Picture(view);
+			Browser = new Browser(id => post(delegate { if (callback_ != null) callback_(this, new DTVEventArgs(id, 0, new object[0])); }), Picture);
 			Selection = new Selection(delegate { return new[] { rec_, rec_ }; });
 			clock_ = new Timer(delegate { post(tick); }, null, 250, 250);
 		}

@@ -1,6 +1,6 @@
 // Stand-in for the tuner SDK's renderer and the parts both players share: the picture (the view given at
 // Initialize, painted black with a few lines of text: what is tuned or played), the sound level, the choice of
-// video, audio and caption components, and the data-broadcast browser (it takes the keys; there is no BML engine).
+// video, audio and caption components, and the data-broadcast browser (no BML engine: a data screen that takes the keys).
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -50,8 +50,8 @@ namespace TVAppUtility
 
 		private void paint(object sender, PaintEventArgs e)
 		{
-			if (text_ == null) return;
 			e.Graphics.Clear(Color.Black);
+			if (text_ == null) return;
 			// Overscan above 100 % enlarges the picture, so its edges fall outside the view.
 			Rectangle r = view_.ClientRectangle;
 			r.Inflate(r.Width * (overscan_ - 100) / 200, r.Height * (overscan_ - 100) / 200);
@@ -151,22 +151,55 @@ namespace Pixela.PxDTVSDK.Player
 		public int SwitchSubtitles() { caption_++; return 0; }
 	}
 
-	/// <summary>The data-broadcast browser: the broadcast carries no data service, so it takes keys and text
-	/// while active and collects nothing.</summary>
+	/// <summary>The data-broadcast browser: the broadcast carries no data service, so while active it collects an
+	/// empty carousel at once (on activation, tuning or request). The Data key shows or hides the data screen, which
+	/// then takes the other keys and text.</summary>
 	internal sealed class Browser : IBrowser
 	{
+		private readonly Action<DTV_EVENT> raise_;
+		private readonly TVAppUtility.Picture picture_;
 		private bool active_;
+		internal bool Shown;
+
+		internal Browser(Action<DTV_EVENT> raise, TVAppUtility.Picture picture)
+		{
+			raise_ = raise;
+			picture_ = picture;
+		}
 
 		/// <summary>Without a BML engine nothing ever asks for text, so the dialog is never opened.</summary>
 		public void SetKeyboardDialogDel(OpenKeyboardDlgDelegate open, CloseKeyboardDlgDelegate close)
 		{
 		}
 
-		public int ActivateBrowser() { active_ = true; return 0; }
-		public int InactivateBrowser() { active_ = false; return 0; }
-		public int StartDataCollection() { return active_ ? 0 : -1; }
-		public int SetKeyDown(KEY_CODE key) { return active_ ? 0 : -1; }
+		/// <summary>Collects anew: the data screen closes.</summary>
+		internal void Collect()
+		{
+			show(false);
+			if (!active_) return;
+			raise_(DTV_EVENT.DTV_EVT_BROWSER_DATA_COLLECTION_START);
+			raise_(DTV_EVENT.DTV_EVT_BROWSER_DATA_COLLECTION_END);
+		}
+
+		private void show(bool shown)
+		{
+			Shown = shown;
+			picture_.Invalidate();
+		}
+
+		public int ActivateBrowser() { active_ = true; Collect(); return 0; }
+		public int InactivateBrowser() { active_ = false; show(false); return 0; }
+		public int StartDataCollection() { Collect(); return active_ ? 0 : -1; }
+
+		public int SetKeyDown(KEY_CODE key)
+		{
+			if (!active_) return -1;
+			if (key == KEY_CODE.BMLBROWSER) show(!Shown);
+			else if (!Shown) return -1;
+			return 0;
+		}
+
 		public int SetKeyUp(KEY_CODE key) { return active_ ? 0 : -1; }
-		public int SetTextInput(string text, bool cancelled) { return active_ ? 0 : -1; }
+		public int SetTextInput(string text, bool cancelled) { return Shown ? 0 : -1; }
 	}
 }

@@ -64,7 +64,7 @@ namespace Pixela.PxDTVSDK.Player
 		private DTVEventHandler callback_;
 		internal readonly Picture Picture;
 		internal readonly Selection Selection;
-		internal readonly Browser Browser = new Browser();
+		internal readonly Browser Browser;
 		private readonly Timer clock_;
 		private Timer scan_;
 		private DTV_EVENT scanDone_;
@@ -80,6 +80,7 @@ namespace Pixela.PxDTVSDK.Player
 		{
 			callback_ = callback;
 			Picture = new Picture(view);
+			Browser = new Browser(id => raise(id), Picture);
 			Selection = new Selection(delegate { XElement s = onAir; return new[] { s, st_.Present(s) }; });
 			clock_ = new Timer(delegate { post(tick); }, null, 1000, 1000);
 			raise(DTV_EVENT.DTV_EVT_IC_CARD_STATE_CHANGED, Card.State);
@@ -303,6 +304,7 @@ namespace Pixela.PxDTVSDK.Player
 			if (s == null) raise(DTV_EVENT.DTV_EVT_ARIB_ERROR, ARIB_ERROR.ERR_NOT_EXIST_SERVICE);
 			else if (st_.Present(s) == null) raise(DTV_EVENT.DTV_EVT_ARIB_ERROR, ARIB_ERROR.ERR_NONBROADCASTING_TS_SERVICE);
 			else raise(DTV_EVENT.DTV_EVT_TUNER_SYNCHRONIZED);
+			Browser.Collect();
 			shownEvent_ = -2;
 			presentChanged();
 		}
@@ -468,14 +470,15 @@ namespace Pixela.PxDTVSDK.Player
 			return ActivateRecorder(recorderId, vmr, "");
 		}
 
-		/// <summary>Shows the tuned service: its number and name, the present programme, and REC while recording.</summary>
+		/// <summary>Shows the tuned service: its number and name, the present programme, and REC while recording,
+		/// DATA while the data screen is shown.</summary>
 		public int ActivateRecorder(uint recorderId, VMR_VERSION vmr, string audioDevice)
 		{
 			CheckSound(audioDevice);
 			active_ = true;
 			Picture.Show(delegate {
 				XElement t = tuned, p = st_.Present(onAir);
-				return new[] { t == null ? "" : t.I("number").ToString("000") + " " + t.S("name"), p.S("title"), recFile_ == null ? "" : "REC" };
+				return new[] { t == null ? "" : t.I("number").ToString("000") + " " + t.S("name"), p.S("title"), (recFile_ == null ? "" : "REC ") + (Browser.Shown ? "DATA" : "") };
 			});
 			return 0;
 		}

@@ -47,6 +47,7 @@ namespace daldenia.PSResourceLib.Notify
 		{
 			title_ = title;
 			msg_ = msg;
+			Text = message();
 			Size text = TextRenderer.MeasureText(message(), Font, new Size(400, 0), TextFormatFlags.WordBreak);
 			Size = new Size(Math.Max(text.Width, 120) + 24, text.Height + 20);
 			Invalidate();
