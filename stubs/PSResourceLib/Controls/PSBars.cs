@@ -6,20 +6,14 @@ using System.Windows.Forms;
 
 namespace daldenia.PSResourceLib.Controls
 {
-	/// <summary>Horizontal slider; Left/Right, the wheel, clicks and drags move Value by SmallChange steps.</summary>
-	public class PSSliderBar : PSControl
+	/// <summary>Base of the slider and the scroll bars: Value kept within Minimum..Maximum.</summary>
+	public abstract class PSRangeBar : PSControl
 	{
-		private int min_;
-		private int max_ = 100;
-		private int value_;
-		private bool softDisable_;
+		protected int min_;
+		protected int max_ = 100;
+		protected int value_;
 
 		public event EventHandler ValueChanged;
-
-		public PSSliderBar()
-		{
-			SmallChange = 1;
-		}
 
 		public int Minimum
 		{
@@ -58,6 +52,17 @@ namespace daldenia.PSResourceLib.Controls
 				if (ValueChanged != null)
 					ValueChanged(this, EventArgs.Empty);
 			}
+		}
+	}
+
+	/// <summary>Horizontal slider; Left/Right, the wheel, clicks and drags move Value by SmallChange steps.</summary>
+	public class PSSliderBar : PSRangeBar
+	{
+		private bool softDisable_;
+
+		public PSSliderBar()
+		{
+			SmallChange = 1;
 		}
 
 		/// <summary>Greyed look (e.g. while muted) that still accepts input.</summary>
@@ -189,14 +194,9 @@ namespace daldenia.PSResourceLib.Controls
 	/// Scroll bar over Minimum..Maximum with a page of LargeChange: the user can scroll to
 	/// Maximum - LargeChange; clicks and drags centre the thumb on the pointer, the wheel moves SmallChange.
 	/// </summary>
-	public class PSHScrollBar : PSControl
+	public class PSHScrollBar : PSRangeBar
 	{
 		private bool vertical_;
-		private int min_;
-		private int max_ = 100;
-		private int value_;
-
-		public event EventHandler ValueChanged;
 
 		public PSHScrollBar()
 		{
@@ -209,46 +209,7 @@ namespace daldenia.PSResourceLib.Controls
 			vertical_ = vertical;
 		}
 
-		public int Minimum
-		{
-			get { return min_; }
-			set
-			{
-				min_ = value;
-				Value = value_;
-				Invalidate();
-			}
-		}
-
-		public int Maximum
-		{
-			get { return max_; }
-			set
-			{
-				max_ = value;
-				Value = value_;
-				Invalidate();
-			}
-		}
-
-		public int SmallChange { get; set; }
-
 		public int LargeChange { get; set; }
-
-		public int Value
-		{
-			get { return value_; }
-			set
-			{
-				int v = Math.Max(min_, Math.Min(value, max_));
-				if (v == value_)
-					return;
-				value_ = v;
-				Invalidate();
-				if (ValueChanged != null)
-					ValueChanged(this, EventArgs.Empty);
-			}
-		}
 
 		private int length
 		{
