@@ -28,9 +28,6 @@ namespace daldenia.PSResourceLib.Notify
 
 	public class MessageNotifyPanel : NotifyPanel
 	{
-		string title_;
-		string msg_;
-
 		public MessageNotifyPanel(NotifyType type, string msg)
 			: this(type, msg, null)
 		{
@@ -45,24 +42,17 @@ namespace daldenia.PSResourceLib.Notify
 
 		public void SetMessage(string title, string msg)
 		{
-			title_ = title;
-			msg_ = msg;
-			Text = message();
-			Size text = TextRenderer.MeasureText(message(), Font, new Size(400, 0), TextFormatFlags.WordBreak);
+			Text = string.IsNullOrEmpty(title) ? msg : title + "\n" + msg;
+			Size text = TextRenderer.MeasureText(Text, Font, new Size(400, 0), TextFormatFlags.WordBreak);
 			Size = new Size(Math.Max(text.Width, 120) + 24, text.Height + 20);
 			Invalidate();
-		}
-
-		string message()
-		{
-			return string.IsNullOrEmpty(title_) ? msg_ : title_ + "\n" + msg_;
 		}
 
 		protected override void OnPaintFullImage(Graphics g, Rectangle rec)
 		{
 			using (SolidBrush b = new SolidBrush(NotifyType == NotifyType.Error ? Color.FromArgb(220, 110, 30, 30) : Color.FromArgb(220, 24, 32, 56)))
 				g.FillRectangle(b, rec);
-			TextRenderer.DrawText(g, message(), Font, Rectangle.Inflate(rec, -12, -10), ForeColor, TextFormatFlags.WordBreak);
+			TextRenderer.DrawText(g, Text, Font, Rectangle.Inflate(rec, -12, -10), ForeColor, TextFormatFlags.WordBreak);
 		}
 	}
 
