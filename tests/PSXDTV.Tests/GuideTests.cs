@@ -112,6 +112,8 @@ namespace PSXDTV.Tests
 			Assert.Equal(ev.EventName, app_.Run(() => field<Control>(detail, "eventNameLbl").Text));
 			Assert.Equal(DateTimeLib.GetDateRangeString(ev.StartTime, ev.EndTime), app_.Run(() => field<Control>(detail, "timeLbl").Text));
 			Assert.StartsWith(ev.Description, app_.Run(() => field<Control>(detail, "detailTextView").Text));
+			// Laid out at its design size, every control shows inside the window (the dummy video parent lies past its edge by design).
+			Assert.All(app_.Run(() => detail.Controls.Cast<Control>().Where(c => c.Visible && c.Name != "dummyTvParentPanel").ToArray()), c => Assert.True(app_.Run(() => detail.ClientRectangle.Contains(c.Bounds)), c.Name));
 			if (byRedKey)
 				opened_ = post(() => key(PSCommands.Red));
 			else

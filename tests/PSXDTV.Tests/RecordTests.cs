@@ -56,9 +56,9 @@ namespace PSXDTV.Tests
 				app_.WaitFor(() => shown().All(r => r.Service.ServiceID == 0x408));
 				Assert.Contains(mine[1], shown().Select(r => r.FilePath));
 
-				// Details protect a record; deleting it is refused, another is deleted.
+				// The bar's Info key opens the details, which protect a record; deleting it is refused, another is deleted.
 				select(mine[1]);
-				raise(PSCommands.Record);
+				app_.Form.BeginInvoke((Action)(() => mouseClick(bar, hits.First(h => h.Value.Key == RCKeys.Info).Key)));
 				Form d = dialog("RecordDetailDialog");
 				app_.Run(() => ((PSCheckBox)d.Controls["protectCheck"]).Checked = true);
 				click(d, "closeButton");

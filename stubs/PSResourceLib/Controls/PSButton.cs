@@ -52,7 +52,23 @@ namespace daldenia.PSResourceLib.Controls
 				rec.X += h + 4;
 				rec.Width -= h + 4;
 			}
-			DrawText(g, Text, rec, align_);
+			DrawText(g, Caption, rec, align_);
+		}
+
+		/// <summary>Text, or else the last part of ResourceName (no skin images ship), less a closing "Button".</summary>
+		internal string Caption
+		{
+			get
+			{
+				string s = Text;
+				if (string.IsNullOrEmpty(s) && ResourceName != null)
+				{
+					s = ResourceName.Substring(ResourceName.LastIndexOf('/') + 1);
+					if (s.EndsWith("Button") && s.Length > 6)
+						s = s.Substring(0, s.Length - 6);
+				}
+				return s;
+			}
 		}
 
 		internal override bool ProcessCommand(PSCommands cmd)
@@ -79,8 +95,7 @@ namespace daldenia.PSResourceLib.Controls
 	}
 
 	/// <summary>
-	/// Button of the skin's image buttons; no skin images ship, so it shows a plate captioned with
-	/// Text or else the last part of ResourceName.
+	/// Button of the skin's image buttons; no skin images ship, so it shows a plate with its Caption.
 	/// </summary>
 	public class PSImageButton : PSButton
 	{
@@ -95,14 +110,7 @@ namespace daldenia.PSResourceLib.Controls
 		protected override void OnPaintFullImage(Graphics g, Rectangle rec)
 		{
 			DrawFace(g, rec, On);
-			string s = Text;
-			if (string.IsNullOrEmpty(s) && ResourceName != null)
-			{
-				s = ResourceName.Substring(ResourceName.LastIndexOf('/') + 1);
-				if (s.EndsWith("Button") && s.Length > 6)
-					s = s.Substring(0, s.Length - 6);
-			}
-			DrawText(g, s, rec, ContentAlignment.MiddleCenter);
+			DrawText(g, Caption, rec, ContentAlignment.MiddleCenter);
 		}
 	}
 

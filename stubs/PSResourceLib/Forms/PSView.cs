@@ -28,6 +28,19 @@ namespace daldenia.PSResourceLib.Controls
 		{
 		}
 
+		/// <summary>
+		/// Font scaling (AutoScaleMode.Font) keeps the design size, as with the maker's UI font, which measures
+		/// as the designer's.
+		/// </summary>
+		protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
+		{
+		}
+
+		protected override bool ScaleChildren
+		{
+			get { return false; }
+		}
+
 		/// <summary>Called when the view becomes the top of the view stack (after it is shown).</summary>
 		public virtual void OnViewActivated()
 		{
