@@ -187,6 +187,7 @@ namespace daldenia.PSXDTV {
                 svcHost_ = new ServiceHost(coopService_);
                 NetNamedPipeBinding binding = new NetNamedPipeBinding();
                 binding.TransferMode = TransferMode.Streamed; // mono's named pipe works only streamed
+                binding.ReceiveTimeout = Timeout.InfiniteTimeSpan; // mono's host stops answering after this much quiet
                 svcHost_.AddServiceEndpoint(typeof(ICooperationService), binding, "net.pipe://localhost/velromex/PureSpace/PSXDTV/coop");
                 svcHost_.Open();
             } catch(Exception ex) {
