@@ -107,7 +107,7 @@ namespace PSXDTV.Tests
 
 				DateTime now = DateTime.Now;
 				string present = app.Run(() => app.Dtv.DataAccess.GetEPGData(PDBROADCAST.TD, PDSERVICE_TYPE.TV, now, now.AddMinutes(1)))
-					.Services.Single(s => s.ServiceID == Education).Events.Single(e => e.HasData).EventName;
+					.Services.Single(s => s.ServiceID == Education).Events.Single(e => e.HasData && e.StartTime <= now && now < e.EndTime).EventName;
 				press(app, PSCommands.MouseControls, PSCommands.Info);
 				NotifyPanel info = app.Run(() => app.Form.ActiveView.Controls.OfType<ProgramInfoPanel>().Single(p => p.Visible));
 				Assert.Equal(present, typeof(ProgramInfoPanel).GetField("curProgramName_", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(info));
