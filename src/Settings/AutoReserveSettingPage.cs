@@ -192,6 +192,7 @@ namespace daldenia.PSXDTV.Settings
                 this.keywordEdit.Focus();
                 return;
             }
+            this.keywordList.Items.Add(keyword);
         }
         private void deleteButton_Click(object sender, EventArgs e)
         {
@@ -210,6 +211,7 @@ namespace daldenia.PSXDTV.Settings
                 this.keywordList.Focus();
                 return;
             }
+            this.keywordList.Items.RemoveAt(selected);
         }
     }
 }

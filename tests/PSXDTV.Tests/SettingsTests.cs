@@ -268,6 +268,23 @@ namespace PSXDTV.Tests
 		}
 
 		[Fact]
+		public void AutoReserveKeywordsAreListedAndTheSelectedOneDeleted()
+		{
+			using (open(typeof(AutoReserveSettingPage))) {
+				get<PSCheckBox>("autoReserveCheck", c => c.Checked = true);
+				foreach (string keyword in new[] { " news ", "sports" }) {
+					get<PSEditBox>("keywordEdit", e => e.Text = keyword);
+					focus("addButton");
+					key(PSCommands.Enter);
+				}
+				Assert.Equal(new object[] { "news", "sports" }, get<PSListBox>("keywordList", l => l.SelectedItemIndex = 0).Items.Cast<object>());
+				focus("deleteButton");
+				key(PSCommands.Enter);
+				Assert.Equal(new object[] { "sports" }, get<PSListBox>("keywordList", l => null).Items.Cast<object>());
+			}
+		}
+
+		[Fact]
 		public void VersionPageShowsTheTunerAndCardAndOpensTheLicence()
 		{
 			using (open(typeof(VersionPage))) {
