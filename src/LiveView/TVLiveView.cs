@@ -17,7 +17,7 @@ using Pixela.PxDTVSDK.Info;
 namespace daldenia.PSXDTV.LiveView
 {
 	[ToolboxItem(false)]
-	internal partial class TVLiveView : DTVView
+	internal partial class TVLiveView : DTVView, IKeyboardRequestReceiver
 	{
 		/// <summary>
 		/// Forwards player events to the base notifier and to this view. Some events are filtered
@@ -131,6 +131,7 @@ namespace daldenia.PSXDTV.LiveView
 		private bool recStopRequested_;
 		private TVLiveParams activeParams_;
 		private bool dataRequested_;
+		private UserInputDialog inputDlg_;
 
 		#region constructor
 		public TVLiveView()
@@ -191,6 +192,7 @@ namespace daldenia.PSXDTV.LiveView
 			this.Show();
 			livePlayer_ = app_.GetTVLivePlayer(true);
 			livePlayer_.AttachControlTo(this, eventReceiver_);
+			livePlayer_.AttachKeyboardRequestReceiver(this, true);
 			livePlayer_.ErrorStop += new EventHandler<DTVErrorEventArgs<ErrorStopReason>>(this.onErrorStop);
 			// The rest of activation is deferred until after this call returns, so the view is
 			// shown before the player starts and the dialogs may open.
@@ -271,6 +273,7 @@ namespace daldenia.PSXDTV.LiveView
 			if (livePlayer_ != null)
 			{
 				this.livePlayer_.ErrorStop -= new EventHandler<DTVErrorEventArgs<ErrorStopReason>>(this.onErrorStop);
+				this.livePlayer_.AttachKeyboardRequestReceiver(this, false);
 				this.livePlayer_.DetachControlFrom(this);
 				this.livePlayer_ = null;
 			}
@@ -399,6 +402,40 @@ namespace daldenia.PSXDTV.LiveView
 				this.recUpdateTimer_.Start();
 			}
 		}
+
+		#region IKeyboardRequestReceiver
+		/// <summary>
+		/// The dialog opens once the browser's key handling has returned; its answer goes back
+		/// through the player that asked.
+		/// </summary>
+		void IKeyboardRequestReceiver.OpenKeyboardDialog(string type, bool isPassword, int maxLength, string initVal)
+		{
+			TVLivePlayer player = livePlayer_;
+			this.BeginInvoke(new MethodInvoker(delegate()
+			{
+				using (UserInputDialog dlg = new UserInputDialog())
+				{
+					dlg.SetText(type, isPassword, maxLength, initVal);
+					dlg.TextEditCompleted += delegate(object sender, EventArgs args) { player.SetUserInputText(dlg.InputText, false); };
+					dlg.TextEditCancelled += delegate(object sender, EventArgs args) { player.SetUserInputText(dlg.InputText, true); };
+					this.inputDlg_ = dlg;
+					dlg.ShowDialog(app_.MainForm);
+					this.inputDlg_ = null;
+				}
+			}));
+		}
+
+		void IKeyboardRequestReceiver.CloseKeyboardDialog()
+		{
+			this.BeginInvoke(new MethodInvoker(delegate()
+			{
+				if (this.inputDlg_ != null)
+				{
+					this.inputDlg_.Close();
+				}
+			}));
+		}
+		#endregion
 
 		internal void ShowDataControlPanel()
 		{

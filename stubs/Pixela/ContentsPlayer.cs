@@ -81,7 +81,7 @@ namespace Pixela.PxDTVSDK.Player
 		{
 			callback_ = callback;
 			Picture = new Picture(view);
-			Browser = new Browser(id => post(delegate { if (callback_ != null) callback_(this, new DTVEventArgs(id, 0, new object[0])); }), Picture);
+			Browser = new Browser(id => post(delegate { if (callback_ != null) callback_(this, new DTVEventArgs(id, 0, new object[0])); }), Picture, delegate { return null; });
 			Selection = new Selection(delegate { return new[] { rec_, rec_ }; });
 			clock_ = new Timer(delegate { post(tick); }, null, 250, 250);
 		}

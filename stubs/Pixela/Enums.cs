@@ -26,7 +26,7 @@ namespace Pixela.PxDTVSDK.Info
 	}
 	public enum ICCARD_STATE { Idle, Available, Unavailable, Invalid }
 	// Numbered like the program's TVKey.
-	public enum KEY_CODE { BMLBROWSER = 20 }
+	public enum KEY_CODE { ENTER = 18, BMLBROWSER = 20 }
 	public enum TERRESTRIAL_AREA_CODE { }
 	public enum DATA_SERVICE_AREA_CODE { }
 	public enum TUNER_TYPE { ISDB, DVB }

@@ -153,29 +153,43 @@ namespace Pixela.PxDTVSDK.Player
 
 	/// <summary>The data-broadcast browser: the broadcast carries no data service, so while active it collects an
 	/// empty carousel at once (on activation, tuning or request). The Data key shows or hides the data screen, which
-	/// then takes the other keys and text.</summary>
+	/// then takes the other keys; there Enter asks for text when the service (the source gives it) names a text field
+	/// (attributes input, inputMax, inputValue), and the screen shows the text.</summary>
 	internal sealed class Browser : IBrowser
 	{
 		private readonly Action<DTV_EVENT> raise_;
 		private readonly TVAppUtility.Picture picture_;
-		private bool active_;
+		private readonly Func<XElement> service_;
+		private OpenKeyboardDlgDelegate open_;
+		private CloseKeyboardDlgDelegate close_;
+		private bool active_, asking_;
+		private string text_;
 		internal bool Shown;
 
-		internal Browser(Action<DTV_EVENT> raise, TVAppUtility.Picture picture)
+		internal Browser(Action<DTV_EVENT> raise, TVAppUtility.Picture picture, Func<XElement> service)
 		{
 			raise_ = raise;
 			picture_ = picture;
+			service_ = service;
 		}
 
-		/// <summary>Without a BML engine nothing ever asks for text, so the dialog is never opened.</summary>
 		public void SetKeyboardDialogDel(OpenKeyboardDlgDelegate open, CloseKeyboardDlgDelegate close)
 		{
+			open_ = open;
+			close_ = close;
 		}
 
-		/// <summary>Collects anew: the data screen closes.</summary>
+		/// <summary>What the data screen shows: DATA and the text field's text.</summary>
+		internal string Screen
+		{
+			get { return Shown ? ("DATA " + text_).TrimEnd() : ""; }
+		}
+
+		/// <summary>Collects anew: the data screen closes, and the text field starts again from its first value.</summary>
 		internal void Collect()
 		{
 			show(false);
+			text_ = service_().S("inputValue");
 			if (!active_) return;
 			raise_(DTV_EVENT.DTV_EVT_BROWSER_DATA_COLLECTION_START);
 			raise_(DTV_EVENT.DTV_EVT_BROWSER_DATA_COLLECTION_END);
@@ -184,6 +198,11 @@ namespace Pixela.PxDTVSDK.Player
 		private void show(bool shown)
 		{
 			Shown = shown;
+			// A data screen that closes takes its request for text with it.
+			if (!shown && asking_) {
+				asking_ = false;
+				close_();
+			}
 			picture_.Invalidate();
 		}
 
@@ -196,10 +215,23 @@ namespace Pixela.PxDTVSDK.Player
 			if (!active_) return -1;
 			if (key == KEY_CODE.BMLBROWSER) show(!Shown);
 			else if (!Shown) return -1;
+			else if (key == KEY_CODE.ENTER && service_().S("input") != null && open_ != null) {
+				asking_ = true;
+				open_(service_().S("input"), false, service_().I("inputMax"), text_);
+			}
 			return 0;
 		}
 
 		public int SetKeyUp(KEY_CODE key) { return active_ ? 0 : -1; }
-		public int SetTextInput(string text, bool cancelled) { return Shown ? 0 : -1; }
+
+		/// <summary>Keeps the text given; a cancelled answer keeps the text there was.</summary>
+		public int SetTextInput(string text, bool cancelled)
+		{
+			if (!Shown) return -1;
+			asking_ = false;
+			if (!cancelled) text_ = text;
+			picture_.Invalidate();
+			return 0;
+		}
 	}
 }

@@ -80,7 +80,7 @@ namespace Pixela.PxDTVSDK.Player
 		{
 			callback_ = callback;
 			Picture = new Picture(view);
-			Browser = new Browser(id => raise(id), Picture);
+			Browser = new Browser(id => raise(id), Picture, delegate { return onAir; });
 			Selection = new Selection(delegate { XElement s = onAir; return new[] { s, st_.Present(s) }; });
 			clock_ = new Timer(delegate { post(tick); }, null, 1000, 1000);
 			raise(DTV_EVENT.DTV_EVT_IC_CARD_STATE_CHANGED, Card.State);
@@ -471,14 +471,14 @@ namespace Pixela.PxDTVSDK.Player
 		}
 
 		/// <summary>Shows the tuned service: its number and name, the present programme, and REC while recording,
-		/// DATA while the data screen is shown.</summary>
+		/// DATA and its text while the data screen is shown.</summary>
 		public int ActivateRecorder(uint recorderId, VMR_VERSION vmr, string audioDevice)
 		{
 			CheckSound(audioDevice);
 			active_ = true;
 			Picture.Show(delegate {
 				XElement t = tuned, p = st_.Present(onAir);
-				return new[] { t == null ? "" : t.I("number").ToString("000") + " " + t.S("name"), p.S("title"), (recFile_ == null ? "" : "REC ") + (Browser.Shown ? "DATA" : "") };
+				return new[] { t == null ? "" : t.I("number").ToString("000") + " " + t.S("name"), p.S("title"), (recFile_ == null ? "" : "REC ") + Browser.Screen };
 			});
 			return 0;
 		}

@@ -191,5 +191,40 @@ namespace PSXDTV.Tests
 				waitService(app, Education);
 			}
 		}
+
+		/// <summary>The lines the tuner stand-in's picture shows.</summary>
+		static string[] picture(App app)
+		{
+			Type tuner = typeof(Pixela.PxDTVSDK.Interface.IBrowser).Assembly.GetType("Pixela.PxDTVSDK.Player.Tuner");
+			object p = tuner.GetField("Picture", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tuner.GetField("Current", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
+			return app.Run(() => ((Func<string[]>)p.GetType().GetField("text_", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(p))());
+		}
+
+		/// <summary>Enter on the data screen opens the text dialog with the text shown; OK or cancel answers it with
+		/// the text given.</summary>
+		static void answer(App app, string shown, string text, string button)
+		{
+			press(app, PSCommands.Enter);
+			UserInputDialog dlg = App.Wait(() => app.Run(() => Application.OpenForms.OfType<UserInputDialog>().FirstOrDefault(f => f.Visible)));
+			Assert.Equal(shown, app.Run(() => dlg.InputText));
+			app.Run(() => { dlg.Controls["editBox"].Text = text; dlg.Controls[button].Focus(); });
+			press(app, PSCommands.Enter);
+			app.WaitFor(() => !Application.OpenForms.OfType<UserInputDialog>().Any());
+		}
+
+		[Fact]
+		public void DataScreenAsksForTextAndShowsTheTextGivenUnlessCancelled()
+		{
+			using (App app = startLive()) {
+				press(app, PSCommands.Number1);
+				app.WaitFor(() => player(app).LastService == General && player(app).DataCollectionState == DataCollectionStateType.Completed);
+				press(app, PSCommands.DataBroadcast);
+				Assert.Contains("DATA guest", picture(app));
+				answer(app, "guest", "viewer", "okButton");
+				Assert.Contains("DATA viewer", picture(app));
+				answer(app, "viewer", "nobody", "cancelButton");
+				Assert.Contains("DATA viewer", picture(app));
+			}
+		}
 	}
 }
