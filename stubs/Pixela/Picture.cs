@@ -215,9 +215,12 @@ namespace Pixela.PxDTVSDK.Player
 			if (!active_) return -1;
 			if (key == KEY_CODE.BMLBROWSER) show(!Shown);
 			else if (!Shown) return -1;
-			else if (key == KEY_CODE.ENTER && service_().S("input") != null && open_ != null) {
-				asking_ = true;
-				open_(service_().S("input"), false, service_().I("inputMax"), text_);
+			else if (key == KEY_CODE.ENTER && open_ != null) {
+				XElement s = service_();
+				if (s.S("input") != null) {
+					asking_ = true;
+					open_(s.S("input"), false, s.I("inputMax"), text_);
+				}
 			}
 			return 0;
 		}
