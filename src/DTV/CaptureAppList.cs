@@ -76,12 +76,15 @@ namespace daldenia.PSXDTV.DTV
 					CaptureAppData data = new CaptureAppData();
 
 					// 属性
-					data.Flags = rdr.ReadByte();
+					byte flags;
+					if (!readByte(rdr, out flags)) { return false; }
+					data.Flags = flags;
 
 					// 名前
 					int len;
-					if (!readInt(rdr, out len)) { return false; }
-					byte checkSum = rdr.ReadByte();
+					if (!readInt(rdr, out len) || len < 0) { return false; }
+					byte checkSum;
+					if (!readByte(rdr, out checkSum)) { return false; }
 					byte[] nameBuff = rdr.ReadBytes(len);
 					if (nameBuff == null || nameBuff.Length < len) { return false; }
 					int sum = 0;
@@ -113,6 +116,18 @@ namespace daldenia.PSXDTV.DTV
 			{
 				// Little-endian: the bytes 01 02 00 00 give 0x0201, which is 513.
 				val = (int)(buff[3] << 24 | buff[2] << 16 | buff[1] << 8 | buff[0]);
+				return true;
+			}
+			return false;
+		}
+
+		private bool readByte(BinaryReader rdr, out byte val)
+		{
+			byte[] buff = new byte[1];
+			val = 0;
+			if (rdr.Read(buff, 0, 1) == 1)
+			{
+				val = buff[0];
 				return true;
 			}
 			return false;
