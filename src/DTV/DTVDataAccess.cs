@@ -142,8 +142,6 @@ namespace daldenia.PSXDTV.DTV {
 			IReservationInfo ri = dataAccess_.GetIReservationInfo();
 			IEPG epg = dataAccess_.GetIEPG();
 
-			// 地デジの番組表情報を取得する
-			IServiceData[] svcArr = GetServiceList(PDBROADCAST.TD, PDSERVICE_TYPE.TV);
 			List<ReserveData> l = new List<ReserveData>();
 
 			ReservationInfo[] ai = ri.GetReservationList(SORT.RESERVATION_TIME);
@@ -158,7 +156,7 @@ namespace daldenia.PSXDTV.DTV {
 				} else {
 					IServiceData svc = null;
 					TimerReservationInfo tri = (TimerReservationInfo)rii;
-					foreach(IServiceData s in svcArr) {
+					foreach(IServiceData s in GetServiceList((PDBROADCAST)tri.Broadcast, PDSERVICE_TYPE.TV)) {
 						if((BROADCAST)s.Broadcast == tri.Broadcast && s.ServiceID == tri.ServiceID) {
 							svc = s;
 							break;
