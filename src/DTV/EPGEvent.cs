@@ -330,9 +330,8 @@ namespace daldenia.PSXDTV.DTV
 		internal bool IsRecordingAllowed
 		{
 			get {
-				// Assumes event data and basic-info array are present; calling this on an event
-				// built from a start time alone throws.
-				if(eventData_.ProgramBasicInfos.Length>0 && eventData_.ProgramBasicInfos[0].DigitalCopyControls != null && eventData_.ProgramBasicInfos[0].DigitalCopyControls.Length>0)
+				// Returns false when event data or the basic-info array is absent.
+				if(eventData_ != null && eventData_.ProgramBasicInfos != null && eventData_.ProgramBasicInfos.Length>0 && eventData_.ProgramBasicInfos[0].DigitalCopyControls != null && eventData_.ProgramBasicInfos[0].DigitalCopyControls.Length>0)
 				{
 					EPGInformation.ProgramBasicInfo.DigitalCopyControlDescriptor CopyControl = eventData_.ProgramBasicInfos[0].DigitalCopyControls[0];
 					// Values 0x00 and 0x02 are treated as allowing recording; any other value or a
