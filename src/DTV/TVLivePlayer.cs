@@ -1321,9 +1321,10 @@ namespace daldenia.PSXDTV.DTV
         /// <returns>録画中ならtrue</returns>
         public bool IsRecording(RecordData rd)
         {
-            // Throws if lastRecordData_ is null while a recording mode is active, for example
+            // Returns false if lastRecordData_ is null while a recording mode is active, for example
             // after a failed record lookup at start.
             return (((ITVPlayer)this).RecordingMode != RecordingMode.None) &&
+                    (this.lastRecordData_ != null) &&
                     (this.lastRecordData_.FilePath == rd.FilePath);
         }
         #endregion IsRecording
