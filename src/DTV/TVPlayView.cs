@@ -192,8 +192,8 @@ namespace daldenia.PSXDTV.DTV
 
 			protected override void OnPaintBackground(PaintEventArgs e)
 			{
-				// Only the upper view paints a background; the lower view paints none.
-				if (upper_)
+				// Only the upper view paints a background, and only while FillBackground is set; the lower view paints none.
+				if (upper_ && FillBackground)
 				{
 					if (BuildOptions.UseEvr)
 					{
