@@ -196,10 +196,12 @@ namespace daldenia.PSXDTV.EPG
 
                 // Drawing stops once the next column would start past the right edge.
                 if (pasRec.X > rec.Width)
-                    return;
+                    break;
 
                 svcIdx++;
             }
+            ig.Dispose();
+            svcImage.Dispose();
         }
 
         private void drawServiceInfo(Graphics g, Rectangle svcImageRec, IServiceData svc, bool selected)
