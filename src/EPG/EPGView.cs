@@ -157,13 +157,13 @@ namespace daldenia.PSXDTV.EPG
 		private void dateUpdateTimer__Tick(object sender, EventArgs e)
 		{
 			// The timer ticks every 10 seconds. Once the shown day falls before today, the view
-			// jumps to the selected programme's start, or to now if nothing is selected.
+			// jumps to the selected programme's start if it is today or later, else to now.
 			if (this.curDate_ < DateTime.Today)
 			{
 				try
 				{
 					EPGEvent selEvent = this.epgViewControl.SelectedEvent;
-					DateTime selectTime = selEvent != null ? selEvent.StartTime : DateTime.Now;
+					DateTime selectTime = selEvent != null && selEvent.StartTime >= DateTime.Today ? selEvent.StartTime : DateTime.Now;
 
 					this.setEPGDate(selectTime);
 				}
