@@ -1109,9 +1109,8 @@ namespace daldenia.PSXDTV.EPG
 						if (drawable)
 						{
 							// Events of every service are compared by EventID with the selection,
-							// so this line dereferences selEvent_ and expects a selection to exist
-							// whenever EPG data is drawn.
-							if (ev.EventID != selEvent_.EventID)
+							// when a selection exists.
+							if (selEvent_ == null || ev.EventID != selEvent_.EventID)
 							{
 								drawEvent(g, evDrawRec, ev, now, lineHeight);
 							}
