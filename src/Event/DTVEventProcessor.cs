@@ -573,43 +573,50 @@ namespace daldenia.PSXDTV.Event
 		/// </summary>
 		public void OnTvActiveStateChanged(uint recorderId, bool activate)
 		{
-			this.eventReceiver_.OnTvActiveStateChanged(recorderId, activate);
+			if (this.eventReceiver_ != null)
+				this.eventReceiver_.OnTvActiveStateChanged(recorderId, activate);
 			this.nextChain_.OnTvActiveStateChanged(recorderId, activate);
 		}
 
 		public void OnVolumeChanged(bool mute, int volume)
 		{
-			this.eventReceiver_.OnVolumeChanged(mute, volume);
+			if (this.eventReceiver_ != null)
+				this.eventReceiver_.OnVolumeChanged(mute, volume);
 			this.nextChain_.OnVolumeChanged(mute, volume);
 		}
 
 		public void OnLanguageChanged(LanguageData langData)
 		{
-			this.eventReceiver_.OnLanguageChanged(langData);
+			if (this.eventReceiver_ != null)
+				this.eventReceiver_.OnLanguageChanged(langData);
 			this.nextChain_.OnLanguageChanged(langData);
 		}
 
 		public void OnVideoChanged(TVVideoData vidData)
 		{
-			this.eventReceiver_.OnVideoChanged(vidData);
+			if (this.eventReceiver_ != null)
+				this.eventReceiver_.OnVideoChanged(vidData);
 			this.nextChain_.OnVideoChanged(vidData);
 		}
 
 		public void OnAudioChanged(TVAudioData audData)
 		{
-			this.eventReceiver_.OnAudioChanged(audData);
+			if (this.eventReceiver_ != null)
+				this.eventReceiver_.OnAudioChanged(audData);
 			this.nextChain_.OnAudioChanged(audData);
 		}
 
 		public void OnChannelNotAssigned(int ch)
 		{
-			this.eventReceiver_.OnChannelNotAssigned(ch);
+			if (this.eventReceiver_ != null)
+				this.eventReceiver_.OnChannelNotAssigned(ch);
 			this.nextChain_.OnChannelNotAssigned(ch);
 		}
 
 		public void OnPlayStateChanged(PlayState state, int rate)
 		{
-			this.eventReceiver_.OnPlayStateChanged(state, rate);
+			if (this.eventReceiver_ != null)
+				this.eventReceiver_.OnPlayStateChanged(state, rate);
 			this.nextChain_.OnPlayStateChanged(state, rate);
 		}
 
