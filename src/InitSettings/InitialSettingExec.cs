@@ -168,10 +168,15 @@ namespace daldenia.PSXDTV.InitSettings
 
         internal void ApplyInputValues()
         {
-            // The HDD list and sound device are written even if never read or set, so a null field
-            // is passed on as it is.
-            env_.HDDPriorityList = this.hddPriorityList_;
-            stgHost_.DTVApp.SoundDevice = soundDevice_;
+            // The HDD list and sound device are written only once they have been read or set.
+            if (this.hddPriorityList_ != null)
+            {
+                env_.HDDPriorityList = this.hddPriorityList_;
+            }
+            if (soundDevice_ != null)
+            {
+                stgHost_.DTVApp.SoundDevice = soundDevice_;
+            }
             if (tvAreaCode_ != -1)
             {
                 env_.TerrestrialAreaCode = (Pixela.PxDTVSDK.Info.TERRESTRIAL_AREA_CODE)tvAreaCode_;
