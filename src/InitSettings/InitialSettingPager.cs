@@ -37,8 +37,8 @@ namespace daldenia.PSXDTV.InitSettings
         }
 
         /// <summary>
-        /// The finalizer takes the same path as Dispose, so the current page is disposed from
-        /// either one.
+        /// The finalizer takes the same path as Dispose, but the current page is disposed only
+        /// from Dispose.
         /// </summary>
         ~InitialSettingPager()
         {
@@ -56,12 +56,12 @@ namespace daldenia.PSXDTV.InitSettings
         #endregion
 
         /// <summary>
-        /// The disposing flag is not consulted. The page is disposed unless it already is, and the
+        /// The page is touched only when disposing. It is disposed unless it already is, and the
         /// reference is dropped so a second call does nothing.
         /// </summary>
         private void dispose(bool disposing)
         {
-            if (curPage_ != null)
+            if (disposing && curPage_ != null)
             {
                 if (!curPage_.IsDisposed)
                 {
