@@ -74,8 +74,8 @@ namespace daldenia.PSXDTV
 			else
 			{
 				// Negative width stretches with the base: base Right 800, Width -10, Left 20 gives
-				// 800 + 10 - 20 = 790.
-				nb.Width = baseRec.Right - bounds.Width - bounds.Left;
+				// 800 - 10 - 20 = 770.
+				nb.Width = baseRec.Right + bounds.Width - nb.X;
 			}
 
 			if( bounds.Height >= 0 )
@@ -84,7 +84,7 @@ namespace daldenia.PSXDTV
 			}
 			else
 			{
-				nb.Height = baseRec.Bottom - bounds.Height - bounds.Top;
+				nb.Height = baseRec.Bottom + bounds.Height - nb.Y;
 			}
 			return nb;
 		}
