@@ -90,7 +90,6 @@ namespace daldenia.PSXDTV
 					if (recSrc.Width > recDes.Width)
 					{
 						recDes.Height = recSrc.Height * recDes.Width / recSrc.Width;
-						recDes.Width = recSrc.Width;
 					}
 					if (recSrc.Height > recDes.Height)
 					{
