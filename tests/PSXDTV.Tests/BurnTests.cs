@@ -70,6 +70,19 @@ namespace PSXDTV.Tests
 				Assert.NotEqual(disc, aborted);
 				Assert.Empty(Directory.GetFiles(aborted, "*.ts"));
 				Assert.False(File.Exists(Path.Combine(aborted, "FINALIZED")));
+
+				// A finalized disc refuses the writing; giving up there ends the run with no error after it.
+				Directory.CreateDirectory(Disc);
+				File.WriteAllText(Path.Combine(Disc, "FINALIZED"), "");
+				select = new BurnRecordSelectView(app_.Dtv, recs);
+				app_.Run(() => app_.Dtv.PushView(select));
+				tick(select, recs, 1);
+				start("");
+				answer("MessageBoxForm", DialogResult.No);
+				answer("MessageBoxForm", DialogResult.Cancel);
+				answer("MessageBoxForm", DialogResult.Yes);
+				App.Wait(() => Directory.Exists(Disc) ? null : "");
+				app_.WaitFor(() => app_.Form.ActiveView is RecordListView);
 			}
 		}
 

@@ -622,10 +622,11 @@ namespace daldenia.PSXDTV.Record.Burning
           // its start fails.
           eventReceiver_.RecordChanged(curTSData);
 
-          // startBurned stays false when the retry loop was left by a cancel. An error message is
-          // then shown and the result becomes AbnormalClosed, replacing the Cancelled set inside
-          // the loop.
-          if (!startBurned || startBurnResult != TVLib.TVRESULT_SUCCESS)
+          // startBurned stays false when the retry loop was left by a cancel. The Cancelled set
+          // inside the loop is then kept and no error message is shown.
+          if (!startBurned) break;
+
+          if (startBurnResult != TVLib.TVRESULT_SUCCESS)
           {
             showStartBurningError(startBurnResult);
             recordBurnResult_ = DiscBurnResult.AbnormalClosed;
