@@ -171,6 +171,8 @@ namespace daldenia.PSXDTV.Record
 			catch (Exception ex)
 			{
 				ErrorTrap.LogException(ex);
+				Notify.NotifyClosed -= this.notifyMgr__NotifyClosed;
+				app_.OnMouseEventRaised -= app_OnMouseEventRaised;
 				// On failure the player is detached again so a view that never became active
 				// leaves no handler on it, then the exception is rethrown.
 				if (recPlayer_ != null)
