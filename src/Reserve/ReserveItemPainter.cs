@@ -153,9 +153,9 @@ namespace daldenia.PSXDTV.Reserve
             {
                 DTV.ReserveData reserveData = (DTV.ReserveData)paintData.Item;
                 PSResourceLib.Drawing.PSFont font = res_.itemFont;
-                // The selected state takes the _nrm brush and the unselected state the _sel brush,
-                // the opposite of the new-reservation row above.
-                Brush textBrush = paintData.Selected ? res_.itemTextBrush_nrm : res_.itemTextBrush_sel;
+                // The selected state takes the _sel brush and the unselected state the _nrm brush,
+                // the same as the new-reservation row above.
+                Brush textBrush = paintData.Selected ? res_.itemTextBrush_sel : res_.itemTextBrush_nrm;
 
                 owner_.Header.EnumColumnBounds(paintData.ItemBounds, delegate(int idx, ColumnData col, Rectangle r)
                 {
