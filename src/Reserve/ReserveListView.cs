@@ -388,12 +388,10 @@ namespace daldenia.PSXDTV.Reserve
 									{
 										if (rd2.OriginalReserveID == rd.OriginalReserveID)
 										{
-											// Only the first reserve sharing this
-											// OriginalReserveID is cancelled (the loop breaks),
-											// and the recording reserve itself is never cancelled
-											// directly on this path.
+											// Every reserve sharing this OriginalReserveID is
+											// cancelled; the recording one itself ends when its
+											// recording stops.
 											dataAccess_.CancelReserve(rd2.ID);
-											break;
 										}
 									}
 								}

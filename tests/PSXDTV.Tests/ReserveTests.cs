@@ -274,6 +274,20 @@ namespace PSXDTV.Tests
 				Assert.Empty(app_.Run(() => app_.Dtv.DataAccess.GetReserveList()));
 				Assert.Empty(listed());
 				Assert.Single(app_.Run(() => app_.Dtv.DataAccess.GetRecordList()), r => r.ReservationID == id);
+
+				// One that does not repeat ends with its recording, and nothing more is said.
+				start = DateTime.Now.AddSeconds(2);
+				reserve(0, start, start.AddMinutes(1));
+				app_.Run(() => typeof(ReserveListView).GetMethod("resetReserveList", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view_, new object[] { 0L }));
+				app_.WaitFor(() => recording() == RecordingMode.Reserve);
+				select(0);
+				green = post(() => app_.Dtv.RaiseCommand(PSCommands.Green));
+				answer(DialogResult.OK);
+				answer(DialogResult.OK);
+				done(green);
+				app_.WaitFor(() => recording() == RecordingMode.None);
+				Assert.Empty(app_.Run(() => app_.Dtv.DataAccess.GetReserveList()));
+				Assert.Empty(listed());
 			});
 		}
 	}
