@@ -168,8 +168,9 @@ namespace daldenia.PSXDTV.Settings
 			}
 			else {
 				// Pops the current page and reopens the page type below it.
-				pageStack_.Pop();
-				openPage(pageStack_.Peek());
+				Type top = pageStack_.Pop();
+				if(!openPage(pageStack_.Peek()))
+					pageStack_.Push(top);
 			}
 			return true;
 		}

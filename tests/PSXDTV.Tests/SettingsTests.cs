@@ -246,8 +246,12 @@ namespace PSXDTV.Tests
 				get<daldenia.PSXDTV.Controls.PSZipCodeInputControl>("zipCodeInput", z => z.Value = "123");
 				Assert.Contains(Resources.InitStg_InvalidZipCode, message(PSCommands.Enter));
 				Assert.Equal(0, (int)env.DataServiceAreaCode);
+				// Back is refused as well, and once the postcode is right it goes back to the menu.
+				Assert.Contains(Resources.InitStg_InvalidZipCode, message(PSCommands.Back));
+				Assert.IsType<DataAreaSelectPage>(page);
 				get<daldenia.PSXDTV.Controls.PSZipCodeInputControl>("zipCodeInput", z => z.Value = "5300001");
 				key(PSCommands.Back);
+				Assert.IsType<SettingTopPage>(page);
 				Assert.Equal(27, (int)env.DataServiceAreaCode);
 				Assert.Equal("5300001", env.ZipCode);
 			}
