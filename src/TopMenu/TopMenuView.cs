@@ -434,10 +434,10 @@ namespace daldenia.PSXDTV.TopMenu
 						for (int i = 0; i < args.PushInfo.Count; i++)
 							pushInfoView.Items.Add(i);
 						// The clamp keeps the index from going below zero, including when sel was
-						// -1. Example: sel 7 with 5 new items gives 5, which is the count and not
-						// the last index 4.
+						// -1, unless the list is empty. Example: sel 7 with 5 new items gives the
+						// last index 4.
 						if(pushInfoView.Focused)
-							pushInfoView.SelectedItemIndex = Math.Max(0, Math.Min(sel, pushInfoView.Items.Count));
+							pushInfoView.SelectedItemIndex = Math.Min(Math.Max(0, sel), pushInfoView.Items.Count - 1);
 						else
 							pushInfoView.SelectedItemIndex = -1;
 					}
