@@ -12,9 +12,9 @@ namespace daldenia
         /// <summary>インスタンスメソッドへのアクセス</summary>
         private const BindingFlags MethodBindingFlags = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
         /// <summary>プロパティゲットメソッドへのアクセス</summary>
-        private const BindingFlags PropGetBindingFlags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.GetProperty;
+        private const BindingFlags PropGetBindingFlags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.GetProperty;
         /// <summary>プロパティセットメソッドへのアクセス</summary>
-        private const BindingFlags PropSetBindingFlags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.SetProperty;
+        private const BindingFlags PropSetBindingFlags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.SetProperty;
 
 		/// <summary>メンバ関数等を実行するためのスレッド（Winフォームアプリなどでは、メインスレッド以外で単純に呼び出すと落ちることがある</summary>
 		private MarshalThread marshalThread_;
@@ -61,9 +61,8 @@ namespace daldenia
             Type[] paramTypes = new Type[args != null ? args.Length : 0];
             for (int i = 0; i < paramTypes.Length; i++)
             {
-                // A null element throws NullReferenceException here, so every argument must be
-                // non-null to be passed through this path.
-                paramTypes[i] = args[i].GetType();
+                // A null element has no runtime type, so it is looked up as object.
+                paramTypes[i] = args[i] != null ? args[i].GetType() : typeof(object);
             }
 
             // The exact match on runtime argument types is tried first; it misses when a parameter
@@ -94,8 +93,8 @@ namespace daldenia
 		/// <param name="index">配列アクセスのインデックス</param>
 		public object ExecutePropertyGet( string name, object [] index)
 		{
-			// The flags include neither Instance nor Static, so GetProperty finds no property
-			// under them; MethodBindingFlags is used for methods instead.
+			// The flags select instance properties only; MethodBindingFlags is used for methods
+			// instead.
 			PropertyInfo prop = targetType_.GetProperty( name, MarshalExecuter.PropGetBindingFlags);
 
 			PropertyGetCall call = new PropertyGetCall( prop, target_, index);
@@ -116,7 +115,7 @@ namespace daldenia
 		/// <param name="value">値</param>
 		public void ExecutePropertySet( string name, object [] index, object value)
 		{
-			// Same flag set as the getter lookup with SetProperty, so a null result goes into
+			// Same flag set as the getter lookup with SetProperty; a null result goes into
 			// PropertySetCall, which throws ArgumentException.
 			PropertyInfo prop = targetType_.GetProperty( name, MarshalExecuter.PropSetBindingFlags);
 			PropertySetCall call = new PropertySetCall( prop, target_, index, value);
