@@ -63,11 +63,14 @@ namespace daldenia
 		/// <param name="callObject">メソッドの情報</param>
 		internal object Call( CallObject callObject)
 		{
-			// Only one request slot exists, so calls from several threads at once can overwrite
-			// each other's request.
-			callObject_ = callObject;
-			callRequest_.Set();
-			callObject.ReturnEvent.WaitOne();
+			// Only one request slot exists, so calls from several threads are serialized
+			// until each request has returned.
+			lock( callRequest_)
+			{
+				callObject_ = callObject;
+				callRequest_.Set();
+				callObject.ReturnEvent.WaitOne();
+			}
 			if (callObject.ReturnException != null)
 			{
 				throw callObject.ReturnException;
