@@ -118,7 +118,7 @@ namespace daldenia.PSXDTV.DTV {
 			try {
 				for(uint i = 0; i < tunerManager_.NumRecorder; i++) {
 					TVLivePlayer player = tunerManager_.GetTVLivePlayer(i, false);
-					if( player.RecordingMode != RecordingMode.None && 
+					if( player.RecordingMode != RecordingMode.None && player.LastRecordData != null &&
 						string.Compare(player.LastRecordData.FilePath, rd.FilePath, true) == 0) {
 							return true;
 					}

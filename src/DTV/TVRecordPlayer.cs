@@ -1245,8 +1245,8 @@ namespace daldenia.PSXDTV.DTV
                     {
                         RecordData recData = player.LastRecordData;
                         // The file being played counts as recording only when it matches the live
-                        // player's current recording.
-                        return recData.FilePath == this.playingRecord_.FilePath;
+                        // player's current recording, if it has one.
+                        return recData != null && recData.FilePath == this.playingRecord_.FilePath;
                     }
                 }
 
