@@ -1,4 +1,4 @@
-// Tests of the settings screen (issue 18): each page opened from the top menu's settings button and the menus of
+// Tests of the settings screen: each page opened from the top menu's settings button and the menus of
 // SettingView by the keys' commands, and what it changes on the tuner stand-in.
 using System;
 using System.IO;
