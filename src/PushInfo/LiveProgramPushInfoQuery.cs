@@ -206,8 +206,8 @@ namespace daldenia.PSXDTV.PushInfo
                 }
                 // The wait runs until the earliest programme among those listed ends, plus one
                 // second so the next query sees the following programme. If no service has a
-                // current programme, lastChangeTime stays MaxValue and this cast overflows; the
-                // catch then falls back to one minute.
+                // current programme, lastChangeTime stays MaxValue and the unchecked cast gives a
+                // negative time, which PushInfoQuery waits as one minute.
                 sleepTime = (int)(lastChangeTime - now).TotalMilliseconds + 1000;
 
                 return info;
