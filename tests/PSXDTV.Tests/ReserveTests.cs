@@ -125,6 +125,17 @@ namespace PSXDTV.Tests
 			return app_.Run(() => app_.Dtv.GetTVLivePlayer(false).RecordingMode);
 		}
 
+		/// <summary>Green on the selected reservation while it records, yes to both questions; waits until the
+		/// recording has stopped.</summary>
+		void deleteRecording()
+		{
+			IAsyncResult green = post(() => app_.Dtv.RaiseCommand(PSCommands.Green));
+			answer(DialogResult.OK);
+			answer(DialogResult.OK);
+			done(green);
+			app_.WaitFor(() => recording() == RecordingMode.None);
+		}
+
 		/// <summary>A timer reservation made through the data access, as the dialog makes it.</summary>
 		long reserve(int service, DateTime start, DateTime end, params DayOfWeek[] days)
 		{
@@ -265,11 +276,7 @@ namespace PSXDTV.Tests
 				done(green);
 				Assert.Equal(RecordingMode.Reserve, recording());
 
-				green = post(() => app_.Dtv.RaiseCommand(PSCommands.Green));
-				answer(DialogResult.OK);
-				answer(DialogResult.OK);
-				done(green);
-				app_.WaitFor(() => recording() == RecordingMode.None);
+				deleteRecording();
 				// Its next week's repeat goes too.
 				Assert.Empty(app_.Run(() => app_.Dtv.DataAccess.GetReserveList()));
 				Assert.Empty(listed());
@@ -281,11 +288,7 @@ namespace PSXDTV.Tests
 				app_.Run(() => typeof(ReserveListView).GetMethod("resetReserveList", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view_, new object[] { 0L }));
 				app_.WaitFor(() => recording() == RecordingMode.Reserve);
 				select(0);
-				green = post(() => app_.Dtv.RaiseCommand(PSCommands.Green));
-				answer(DialogResult.OK);
-				answer(DialogResult.OK);
-				done(green);
-				app_.WaitFor(() => recording() == RecordingMode.None);
+				deleteRecording();
 				Assert.Empty(app_.Run(() => app_.Dtv.DataAccess.GetReserveList()));
 				Assert.Empty(listed());
 			});
