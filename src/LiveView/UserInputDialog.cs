@@ -104,6 +104,7 @@ namespace daldenia.PSXDTV.LiveView
 		internal void SetText(string type, bool isPassword, int maxLength, string initVal)
 		{
 			editBox.MaxLength = maxLength;
+			editBox.UseSystemPasswordChar = isPassword;
 			editBox.Text = initVal;
 		}
 

@@ -154,7 +154,7 @@ namespace Pixela.PxDTVSDK.Player
 	/// <summary>The data-broadcast browser: the broadcast carries no data service, so while active it collects an
 	/// empty carousel at once (on activation, tuning or request). The Data key shows or hides the data screen, which
 	/// then takes the other keys; there Enter asks for text when the service (the source gives it) names a text field
-	/// (attributes input, inputMax, inputValue), and the screen shows the text.</summary>
+	/// (attributes input, inputMax, inputValue, inputPassword), and the screen shows the text.</summary>
 	internal sealed class Browser : IBrowser
 	{
 		private readonly Action<DTV_EVENT> raise_;
@@ -219,7 +219,7 @@ namespace Pixela.PxDTVSDK.Player
 				XElement s = service_();
 				if (s.S("input") != null) {
 					asking_ = true;
-					open_(s.S("input"), false, s.I("inputMax"), text_);
+					open_(s.S("input"), s.B("inputPassword"), s.I("inputMax"), text_);
 				}
 			}
 			return 0;

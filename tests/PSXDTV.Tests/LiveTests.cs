@@ -224,6 +224,14 @@ namespace PSXDTV.Tests
 				Assert.Contains("DATA viewer", picture(app));
 				answer(app, "viewer", "nobody", "cancelButton");
 				Assert.Contains("DATA viewer", picture(app));
+
+				// Education's data screen asks for a password: the dialog masks it.
+				press(app, PSCommands.DataBroadcast, PSCommands.Number2);
+				app.WaitFor(() => player(app).LastService == Education && player(app).DataCollectionState == DataCollectionStateType.Completed);
+				press(app, PSCommands.DataBroadcast, PSCommands.Enter);
+				UserInputDialog dlg = App.Wait(() => app.Run(() => Application.OpenForms.OfType<UserInputDialog>().FirstOrDefault(f => f.Visible)));
+				Assert.True(app.Run(() => ((PSEditBox)dlg.Controls["editBox"]).UseSystemPasswordChar));
+				app.Run(() => dlg.Close());
 			}
 		}
 	}

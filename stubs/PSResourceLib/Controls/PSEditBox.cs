@@ -30,6 +30,12 @@ namespace daldenia.PSResourceLib.Controls
 			set { box_.MaxLength = value; }
 		}
 
+		public bool UseSystemPasswordChar
+		{
+			get { return box_.UseSystemPasswordChar; }
+			set { box_.UseSystemPasswordChar = value; }
+		}
+
 		protected override void OnLayout(LayoutEventArgs e)
 		{
 			box_.SetBounds(6, (Height - box_.Height) / 2, Math.Max(0, Width - 12), box_.Height);
