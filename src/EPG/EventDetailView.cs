@@ -468,7 +468,7 @@ namespace daldenia.PSXDTV.EPG {
 			switch (e.Command) {
 				case PSCommands.Red:
 					//番組を予約
-					showReserveDialog();
+					if (reserveButton.Enabled) showReserveDialog();
 					return true;
 				case PSCommands.Green:
 					//番組URLを開く

@@ -219,6 +219,8 @@ namespace PSXDTV.Tests
 				app_.Run(() => app_.Dtv.PushView(detail));
 				Assert.True(app_.Run(() => field<Control>(detail, "recNotAllowLabel").Visible));
 				Assert.False(app_.Run(() => field<Control>(detail, "reserveButton").Enabled));
+				// Red, like the button, opens no reserve dialog for it.
+				Assert.True(post(() => key(PSCommands.Red)).AsyncWaitHandle.WaitOne(5000));
 			});
 		}
 
