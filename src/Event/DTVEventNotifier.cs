@@ -20,8 +20,8 @@ namespace daldenia.PSXDTV.Event
         private NotifyManager notifyMgr_;
 
         /// <summary>
-        /// Set by OnRecordRelief and cleared on every record start, so it only covers the recording
-        /// that followed the relief notice.
+        /// Set by OnRecordRelief and kept across the relief recording's start, so that recording's
+        /// relief stop is not reported as a failure; a failed stop clears it.
         /// </summary>
         private bool reliefRecordStarted_ = false;
 
@@ -65,7 +65,6 @@ namespace daldenia.PSXDTV.Event
         internal override void OnRecordStarted(uint recorderId, RecordStartData rsd)
         {
             notifyMgr_.ShowNotify(WellKnownNotifyID.PlayState, Resources.Notify_StartRecording);
-            reliefRecordStarted_ = false;
         }
 
         internal override void OnRecordStopped(uint recorderId, RecordStopData rsd)
