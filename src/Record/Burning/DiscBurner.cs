@@ -281,12 +281,12 @@ namespace daldenia.PSXDTV.Record.Burning
       {
         if (discBurnThread_.IsAlive)
         {
-          // Wakes the burn thread only if it is blocked in a wait or sleep. The Join gives up
-          // after 5 seconds and disposes the player anyway.
+          // Wakes the burn thread only if it is blocked in a wait or sleep. If the Join gives up
+          // after 5 seconds, the player and the fields below are left to the thread still using them.
           discBurnThread_.Interrupt();
         }
 
-        discBurnThread_.Join(5000);
+        if (!discBurnThread_.Join(5000)) return;
         discBurnThread_ = null;
       }
 
