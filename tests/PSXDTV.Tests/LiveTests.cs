@@ -47,6 +47,12 @@ namespace PSXDTV.Tests
 			app.WaitFor(() => player(app).LastService == svc);
 		}
 
+		/// <summary>Waits until the service is tuned and its data collected.</summary>
+		static void waitData(App app, ushort svc)
+		{
+			app.WaitFor(() => player(app).LastService == svc && player(app).DataCollectionState == DataCollectionStateType.Completed);
+		}
+
 		/// <summary>Opens a dialog of the live menu; it stays open (modal) while the test presses keys.</summary>
 		static void menu(App app, string item)
 		{
@@ -184,7 +190,7 @@ namespace PSXDTV.Tests
 		{
 			using (App app = startLive()) {
 				press(app, PSCommands.Number1);
-				app.WaitFor(() => player(app).LastService == General && player(app).DataCollectionState == DataCollectionStateType.Completed);
+				waitData(app, General);
 				press(app, PSCommands.DataBroadcast, PSCommands.Number2);
 				Assert.Equal(General, app.Run(() => player(app).LastService));
 				press(app, PSCommands.DataBroadcast, PSCommands.Number2);
@@ -200,12 +206,17 @@ namespace PSXDTV.Tests
 			return app.Run(() => ((Func<string[]>)p.GetType().GetField("text_", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(p))());
 		}
 
-		/// <summary>Enter on the data screen opens the text dialog with the text shown; OK or cancel answers it with
-		/// the text given.</summary>
-		static void answer(App app, string shown, string text, string button)
+		/// <summary>Enter on the data screen opens the text dialog.</summary>
+		static UserInputDialog ask(App app)
 		{
 			press(app, PSCommands.Enter);
-			UserInputDialog dlg = App.Wait(() => app.Run(() => Application.OpenForms.OfType<UserInputDialog>().FirstOrDefault(f => f.Visible)));
+			return App.Wait(() => app.Run(() => Application.OpenForms.OfType<UserInputDialog>().FirstOrDefault(f => f.Visible)));
+		}
+
+		/// <summary>The text dialog opens with the text shown; OK or cancel answers it with the text given.</summary>
+		static void answer(App app, string shown, string text, string button)
+		{
+			UserInputDialog dlg = ask(app);
 			Assert.Equal(shown, app.Run(() => dlg.InputText));
 			app.Run(() => { dlg.Controls["editBox"].Text = text; dlg.Controls[button].Focus(); });
 			press(app, PSCommands.Enter);
@@ -217,7 +228,7 @@ namespace PSXDTV.Tests
 		{
 			using (App app = startLive()) {
 				press(app, PSCommands.Number1);
-				app.WaitFor(() => player(app).LastService == General && player(app).DataCollectionState == DataCollectionStateType.Completed);
+				waitData(app, General);
 				press(app, PSCommands.DataBroadcast);
 				Assert.Contains("DATA guest", picture(app));
 				answer(app, "guest", "viewer", "okButton");
@@ -227,9 +238,9 @@ namespace PSXDTV.Tests
 
 				// Education's data screen asks for a password: the dialog masks it.
 				press(app, PSCommands.DataBroadcast, PSCommands.Number2);
-				app.WaitFor(() => player(app).LastService == Education && player(app).DataCollectionState == DataCollectionStateType.Completed);
-				press(app, PSCommands.DataBroadcast, PSCommands.Enter);
-				UserInputDialog dlg = App.Wait(() => app.Run(() => Application.OpenForms.OfType<UserInputDialog>().FirstOrDefault(f => f.Visible)));
+				waitData(app, Education);
+				press(app, PSCommands.DataBroadcast);
+				UserInputDialog dlg = ask(app);
 				Assert.True(app.Run(() => ((PSEditBox)dlg.Controls["editBox"]).UseSystemPasswordChar));
 				app.Run(() => dlg.Close());
 			}
